@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the engine's part for each scene, steps its frames, delivers the taps and drags
+/// a player would, and prints what the screen shows.
+/// </summary>
+public static class Program {
+
+	public static void Main(){
+		statBars ();
+		spinners ();
+		scrollItems ();
+		shopPage ();
+	}
+
+	private static void title(string name){
+		EngineLoop.clear ();
+		Console.WriteLine ();
+		Console.WriteLine ("== " + name);
+	}
+
+	private static string widths(List<UISprite> bar){
+		return string.Join (" ", bar.ConvertAll (s => s.width.ToString ()));
+	}
+
+	private static void print(UIProcessManager bars){
+		Console.WriteLine ("  {0} | blue {1} | yellow {2} | green {3}{4}", bars.nameLabel.text, widths (bars.blueBar),
+			widths (bars.yellowBar), widths (bars.greenBar), bars.isActing () ? " | rising" : "");
+	}
+
+	private static void statBars(){
+		title ("Stat bars");
+		UIProcessManager bars = Scenes.statBars ("Bars");
+		Scenes.frames (1);
+		bars.flushName ("Ocean Blue");
+		bars.flushBlueBar (0.25f, 0.5f, 0.75f, 1f);
+		bars.flushYellowBar (0.5f, 0.5f, 0.5f, 0.5f);
+		bars.flushGreenBar (1f, 0.75f, 0.5f, 0.25f);
+		print (bars);
+		Console.WriteLine ("  yellow rises to 1 1 1 1 over 0.2 s: " + bars.addYellowBarRiseAction (1, 1, 1, 1, 0.2f));
+		Console.WriteLine ("  a blue rise while it runs: " + bars.addBlueBarRiseAction (0, 0, 0, 0, 0.2f));
+		for (int i = 0; i < 4; i++) {
+			Scenes.frames (2);
+			print (bars);
+		}
+		Console.WriteLine ("  blue falls to 0 0 0 0 over 0.1 s: " + bars.addBlueBarRiseAction (0, 0, 0, 0, 0.1f));
+		Scenes.frames (4);
+		print (bars);
+		Console.WriteLine ("  green rises to 1 1 1 1 at once: " + bars.addGreenBarRiseAction (1, 1, 1, 1, 0));
+		Scenes.frames (2);
+		print (bars);
+	}
+
+	private static void spinners(){
+		title ("Spinners");
+		UIRotationTweener tweener = Scenes.add<UIRotationTweener> ("Loading");
+		ShowCarRotating car = Scenes.add<ShowCarRotating> ("ShowCar");
+		SprinWithTouch spin = Scenes.add<SprinWithTouch> ("RolePanel");
+		spin.target = new GameObject ("Role").transform;
+		SprinWithTouch self = Scenes.add<SprinWithTouch> ("Board");
+		SprinWithTouchZ spinZ = Scenes.add<SprinWithTouchZ> ("Wheel");
+		for (int i = 0; i < 3; i++) {
+			Scenes.frames (30);
+			Console.WriteLine ("  {0:F0} s: loading icon {1}, show car {2}", Time.time, tweener.transform.localEulerAngles, car.transform.localEulerAngles);
+		}
+		UICamera.touch (spin.gameObject, new Vector2 (60, 0), new Vector2 (40, 0));
+		UICamera.touch (self.gameObject, new Vector2 (-100, 0));
+		UICamera.touch (spinZ.gameObject, new Vector2 (100, 0));
+		Console.WriteLine ("  drag 100 right on the role panel: role {0}, panel {1}", spin.target.localEulerAngles, spin.transform.localEulerAngles);
+		Console.WriteLine ("  drag 100 left on the board: board {0}", self.transform.localEulerAngles);
+		Console.WriteLine ("  drag 100 right on the wheel: wheel {0}", spinZ.transform.localEulerAngles);
+	}
+
+	private static void scrollItems(){
+		title ("Scroll items");
+		Transform scrollView;
+		List<UIScrollItemShowManager> items = Scenes.scrollItems (3, out scrollView);
+		items [0].setSpriteKind ("board_0");
+		items [1].setSpriteKind ("board_1");
+		items [2].setSpriteKind ("board_2");
+		items [0].setIsBoughtState (true);
+		items [1].setIsBoughtState (false);
+		items [2].setIsBoughtState (false);
+		for (int x = 0; x >= -160; x -= 40) {
+			scrollView.localPosition = new Vector3 (x, 0, 0);
+			Scenes.frames (1);
+			Console.WriteLine ("  scrolled to {0}:", x);
+			foreach (UIScrollItemShowManager item in items) {
+				Console.WriteLine ("    {0} {1} alpha {2:F3} scale {3:F2}{4}", item.gameObject.name, item.sprite.spriteName,
+					item.sprite.alpha, item.sprite.transform.parent.localScale.x, item.IsShowing () ? " showing" : "");
+			}
+		}
+	}
+
+	private static string running(UIShopPartActionManager page){
+		List<string> names = new List<string> ();
+		foreach (Transform part in new[] { page.transform, page.parts [0], page.parts [1], page.parts [2] }) {
+			foreach (UITweener tweener in part.GetComponents<UITweener>()) {
+				if (tweener.enabled)
+					names.Add (part.gameObject.name + " group " + tweener.tweenGroup);
+			}
+		}
+		return names.Count == 0 ? "none" : string.Join (", ", names);
+	}
+
+	private static void shopPage(){
+		title ("Shop page");
+		UIShopPartActionManager page = Scenes.shopPage ("Page");
+		page.transform.localPosition = new Vector3 (1000, 0, 0);
+		Scenes.frames (1);
+		page.addLeftShowAction ();
+		Console.WriteLine ("  left show: page at {0}, running: {1}", page.transform.localPosition, running (page));
+		Scenes.frames (10);
+		Console.WriteLine ("  0.33 s later, running: " + running (page));
+		page.addRightShowAction ();
+		Console.WriteLine ("  right show, running: " + running (page));
+		Scenes.frames (10);
+		page.addLeftHideAction ();
+		Console.WriteLine ("  left hide, running: " + running (page));
+		Scenes.frames (10);
+		page.addRightHideAction ();
+		Console.WriteLine ("  right hide, running: " + running (page));
+	}
+}

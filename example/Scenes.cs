@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The engine's part for each scene: builds the objects with their components and sets their
+/// Inspector fields, as the scene files would.
+/// </summary>
+public static class Scenes {
+
+	public const float Frame = 1f / 30f;
+
+	public static T add<T>(string name, Transform parent = null) where T : Component {
+		GameObject go = new GameObject (name);
+		go.transform.parent = parent;
+		return go.AddComponent<T> ();
+	}
+
+	public static void frames(int count){
+		for (int i = 0; i < count; i++) {
+			EngineLoop.step (Frame);
+		}
+	}
+
+	/// <summary>
+	/// Stat bars: a name label and four sprites of each colour.
+	/// </summary>
+	public static UIProcessManager statBars(string name){
+		UIProcessManager bars = add<UIProcessManager> (name);
+		bars.nameLabel = add<UILabel> ("Name", bars.transform);
+		bars.blueBar = sprites ("Blue", bars.transform);
+		bars.yellowBar = sprites ("Yellow", bars.transform);
+		bars.greenBar = sprites ("Green", bars.transform);
+		return bars;
+	}
+
+	private static List<UISprite> sprites(string name, Transform parent){
+		List<UISprite> list = new List<UISprite> ();
+		for (int i = 0; i < 4; i++) {
+			list.Add (add<UISprite> (name + i, parent));
+		}
+		return list;
+	}
+
+	/// <summary>
+	/// A scroll view holding a grid whose items stand 80 apart, each item holding a scale node
+	/// with the item's sprite.
+	/// </summary>
+	public static List<UIScrollItemShowManager> scrollItems(int count, out Transform scrollView){
+		scrollView = new GameObject ("ScrollView").transform;
+		Transform grid = new GameObject ("Grid").transform;
+		grid.parent = scrollView;
+		List<UIScrollItemShowManager> items = new List<UIScrollItemShowManager> ();
+		for (int i = 0; i < count; i++) {
+			UIScrollItemShowManager item = add<UIScrollItemShowManager> ("Item" + i, grid);
+			item.transform.localPosition = new Vector3 (80 * i, 0, 0);
+			item.sprite = add<UISprite> ("Sprite", new GameObject ("Scale").transform);
+			item.sprite.transform.parent.parent = item.transform;
+			items.Add (item);
+		}
+		return items;
+	}
+
+	/// <summary>
+	/// A shop page: three parts, each with a show tweener for each group (0 right, 1 left), and
+	/// the page itself with a hide tweener for each group. All tweeners start still.
+	/// </summary>
+	public static UIShopPartActionManager shopPage(string name, Transform parent = null){
+		UIShopPartActionManager page = add<UIShopPartActionManager> (name, parent);
+		tweeners (page.gameObject);
+		page.parts = new List<Transform> ();
+		for (int i = 0; i < 3; i++) {
+			Transform part = new GameObject (name + "Part" + i).transform;
+			part.parent = page.transform;
+			tweeners (part.gameObject);
+			page.parts.Add (part);
+		}
+		return page;
+	}
+
+	private static void tweeners(GameObject go){
+		for (int group = 0; group < 2; group++) {
+			UITweener tweener = go.AddComponent<UITweener> ();
+			tweener.tweenGroup = group;
+			tweener.duration = 0.3f;
+			tweener.enabled = false;
+		}
+	}
+}
