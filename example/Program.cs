@@ -10,6 +10,7 @@ public static class Program {
 
 	public static void Main(){
 		statBars ();
+		boardScreen ();
 		spinners ();
 		scrollItems ();
 		shopPage ();
@@ -26,7 +27,7 @@ public static class Program {
 	}
 
 	private static void print(UIProcessManager bars){
-		Console.WriteLine ("  {0} | blue {1} | yellow {2} | green {3}{4}", bars.nameLabel.text, widths (bars.blueBar),
+		Console.WriteLine ("  {0} | blue {1} | yellow {2} | green {3}{4}", bars.nameLabel.text ?? bars.gameObject.name, widths (bars.blueBar),
 			widths (bars.yellowBar), widths (bars.greenBar), bars.isActing () ? " | rising" : "");
 	}
 
@@ -51,6 +52,28 @@ public static class Program {
 		Console.WriteLine ("  green rises to 1 1 1 1 at once: " + bars.addGreenBarRiseAction (1, 1, 1, 1, 0));
 		Scenes.frames (2);
 		print (bars);
+	}
+
+	private static void boardScreen(){
+		title ("Board screen");
+		BoardShowManager screen = Scenes.boardScreen ();
+		Scenes.frames (1);
+		Settings.curUsingPlayerIndex = 1;
+		Console.WriteLine ("  role 1; board 0 level 0:");
+		screen.flushBoardInfo (0, 0);
+		print (screen.boardData);
+		print (screen.allData);
+		Console.WriteLine ("  upgraded to level 1:");
+		screen.addBoardInfoAddAction (0, 1);
+		for (int i = 0; i < 3; i++) {
+			Scenes.frames (3);
+			print (screen.boardData);
+		}
+		print (screen.allData);
+		Console.WriteLine ("  board 2 level 2, in green:");
+		screen.flushGreenInfo (2, 2);
+		print (screen.boardData);
+		print (screen.allData);
 	}
 
 	private static void spinners(){

@@ -33,6 +33,18 @@ public static class Scenes {
 		return bars;
 	}
 
+	/// <summary>
+	/// The board screen: the board's bars and the player's bars with and without it.
+	/// </summary>
+	public static BoardShowManager boardScreen(){
+		BoardShowManager screen = add<BoardShowManager> ("BoardScreen");
+		screen.boardData = statBars ("BoardData");
+		screen.allData = statBars ("AllData");
+		screen.boardData.transform.parent = screen.transform;
+		screen.allData.transform.parent = screen.transform;
+		return screen;
+	}
+
 	private static List<UISprite> sprites(string name, Transform parent){
 		List<UISprite> list = new List<UISprite> ();
 		for (int i = 0; i < 4; i++) {
