@@ -14,6 +14,7 @@ public static class Program {
 		spinners ();
 		scrollItems ();
 		shopPage ();
+		shop ();
 	}
 
 	private static void title(string name){
@@ -126,6 +127,53 @@ public static class Program {
 			}
 		}
 		return names.Count == 0 ? "none" : string.Join (", ", names);
+	}
+
+	private static void print(UIShopManager shop){
+		List<string> moving = new List<string> ();
+		foreach (Transform group in new[] { shop.dolarGroup, shop.goldGroup, shop.specialGroup }) {
+			string names = running (group.GetComponent<UIShopPartActionManager> ());
+			if (names != "none")
+				moving.Add (names);
+		}
+		Console.WriteLine ("  shop at {0}, screens [{1}], < {2} | {3} >, tweening: {4}", shop.transform.localPosition,
+			string.Join (", ", GameState.Instance.screenKinds), shop.leftLabel.text, shop.rightLabel.text, moving.Count == 0 ? "none" : string.Join (", ", moving));
+		Console.WriteLine ("  gold {0}, dollars {1}, roles owned [{2}], boards owned [{3}], specials bought [{4}], gift window at {5}: {6}",
+			Settings.coinCnt, Settings.dollarCnt, string.Join (" ", Settings.isPlayerBought), string.Join (" ", Settings.isBoardBought),
+			string.Join (" ", Settings.isDailyShopBought), shop.giftWindowManager.transform.localPosition, shop.giftWindowManager.giftLabel.text);
+		Scenes.frames (10);
+	}
+
+	private static void tap(UIShopManager shop, string what, GameObject button){
+		Console.WriteLine (what + ":");
+		UICamera.touch (button);
+		print (shop);
+	}
+
+	private static void shop(){
+		title ("Shop");
+		Settings.coinCnt = 300;
+		Settings.dollarCnt = 30;
+		Settings.BoardBuy (2);
+		UIShopManager shop = Scenes.shop ();
+		Scenes.frames (1);
+		print (shop);
+		Console.WriteLine ("open the shop:");
+		shop.addShowAction ();
+		print (shop);
+		tap (shop, "page right", shop.rightButton);
+		tap (shop, "buy gold pack 2, not paid at the store", shop.goldButtons [1]);
+		tap (shop, "page left", shop.leftButton);
+		tap (shop, "page left", shop.leftButton);
+		foreach (int i in new[] { 0, 2, 1 }) {
+			DailyShop offer = AttributionInfo.dailyShop [Settings.curDailyShopIndex [i]];
+			tap (shop, string.Format ("buy special {0}: {1} {2} for {3} {4}", i + 1, offer.giftKind, offer.id, offer.price, offer.priceKind), shop.specialButtons [i]);
+		}
+		tap (shop, "buy special 1 again", shop.specialButtons [0]);
+		Console.WriteLine ("  analytics: " + string.Join (", ", FlurryAgent.events));
+		Console.WriteLine ("close the shop:");
+		shop.addHideAction ();
+		print (shop);
 	}
 
 	private static void shopPage(){

@@ -89,6 +89,40 @@ public static class Scenes {
 		return page;
 	}
 
+	/// <summary>
+	/// The shop: the Dollar, Gold and Specials pages with their buy buttons (named with a closing
+	/// digit and spread over the page's parts), the left and right buttons with their labels, and
+	/// the gift window, parked out of view.
+	/// </summary>
+	public static UIShopManager shop(){
+		UIShopManager shop = add<UIShopManager> ("Shop");
+		shop.dolarGroup = shopPage ("Dollar", shop.transform).transform;
+		shop.goldGroup = shopPage ("Gold", shop.transform).transform;
+		shop.specialGroup = shopPage ("Specials", shop.transform).transform;
+		shop.dollarButtons = buttons (shop.dolarGroup, 6);
+		shop.goldButtons = buttons (shop.goldGroup, 6);
+		shop.specialButtons = buttons (shop.specialGroup, 3);
+		shop.leftLabel = add<UILabel> ("Left", shop.transform);
+		shop.rightLabel = add<UILabel> ("Right", shop.transform);
+		shop.leftButton = shop.leftLabel.gameObject;
+		shop.rightButton = shop.rightLabel.gameObject;
+		shop.giftWindowManager = add<GiftWindowManger> ("GiftWindow");
+		shop.giftWindowManager.giftLabel = add<UILabel> ("GiftLabel", shop.giftWindowManager.transform);
+		shop.giftWindowManager.transform.localPosition = new Vector3 (0, 800, 0);
+		return shop;
+	}
+
+	private static List<GameObject> buttons(Transform group, int count){
+		List<Transform> parts = group.GetComponent<UIShopPartActionManager> ().parts;
+		List<GameObject> list = new List<GameObject> ();
+		for (int i = 0; i < count; i++) {
+			GameObject button = new GameObject ("Buy" + (i + 1));
+			button.transform.parent = parts [i * parts.Count / count];
+			list.Add (button);
+		}
+		return list;
+	}
+
 	private static void tweeners(GameObject go){
 		for (int group = 0; group < 2; group++) {
 			UITweener tweener = go.AddComponent<UITweener> ();

@@ -16,6 +16,12 @@ public class AttributionInfo {
 		new PlayerAttribution (6, 5, 4, 5),
 	};
 
+	public static DailyShop[] dailyShop = {
+		new DailyShop (GiftKind.gold, 200, GiftKind.role, 2),
+		new DailyShop (GiftKind.gold, 500, GiftKind.dollar, 50),
+		new DailyShop (GiftKind.dollar, 30, GiftKind.board, 2),
+	};
+
 	public static BoardAttribution maxBoardAttribution = boardData [boardData.Length - 1].getBoardInfo (2);
 	public static PlayerAttribution maxPlayerAttribution = playerAttribution [playerAttribution.Length - 1];
 }
