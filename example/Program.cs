@@ -15,6 +15,7 @@ public static class Program {
 		scrollItems ();
 		shopPage ();
 		shop ();
+		rolePreview ();
 	}
 
 	private static void title(string name){
@@ -174,6 +175,35 @@ public static class Program {
 		Console.WriteLine ("close the shop:");
 		shop.addHideAction ();
 		print (shop);
+	}
+
+	private static void print(Transform node, string indent){
+		Console.WriteLine ("{0}{1} (layer {2})", indent, node.gameObject.name, node.gameObject.layer);
+		for (int i = 0; i < node.childCount; i++) {
+			print (node.GetChild (i), indent + "  ");
+		}
+	}
+
+	private static void rolePreview(){
+		title ("Role preview");
+		GameObject boardPrefab;
+		Role3DActionManager preview = Scenes.rolePreview (out boardPrefab);
+		Scenes.frames (1);
+		preview.setRole (1, boardPrefab);
+		Console.WriteLine ("  setRole (1, board):");
+		print (preview.roleParent, "    ");
+		Animation animation = preview.roleParent.GetChild (0).GetComponent<Animation> ();
+		preview.initActionShow (ActionKind.Jump);
+		for (int frame = 1; frame <= 50; frame++) {
+			if (frame == 10) {
+				Console.WriteLine ("  playOnce");
+				preview.playOnce ();
+			}
+			Scenes.frames (1);
+			bool ended = preview.updatePlayingAnimation ();
+			if (frame % 5 == 0 || ended)
+				Console.WriteLine ("  frame {0}: jump at {1:P0}, speed {2}{3}", frame, animation ["jump"].normalizedTime, animation ["jump"].speed, ended ? ", ended" : "");
+		}
 	}
 
 	private static void shopPage(){

@@ -45,6 +45,33 @@ public static class Scenes {
 		return screen;
 	}
 
+	/// <summary>
+	/// The role preview, with role prefabs (Animation on the root, PlayerPart on the first child,
+	/// the board mount under it) and a board prefab with children and a grandchild.
+	/// </summary>
+	public static Role3DActionManager rolePreview(out GameObject boardPrefab){
+		Role3DActionManager preview = add<Role3DActionManager> ("RolePreview");
+		preview.roleParent = new GameObject ("Stage").transform;
+		preview.roleParent.parent = preview.transform;
+		preview.roles = new List<GameObject> ();
+		for (int i = 0; i < 2; i++) {
+			Animation animation = add<Animation> ("Role" + i);
+			animation.clips ["idle"] = 2f;
+			animation.clips ["jump"] = 1.2f;
+			animation.clips ["spin"] = 1.5f;
+			PlayerPart part = add<PlayerPart> ("Body", animation.transform);
+			part.boardParent = new GameObject ("Feet").transform;
+			part.boardParent.parent = part.transform;
+			preview.roles.Add (animation.gameObject);
+		}
+		boardPrefab = new GameObject ("Board");
+		new GameObject ("Deck").transform.parent = boardPrefab.transform;
+		Transform fin = new GameObject ("Fin").transform;
+		fin.parent = boardPrefab.transform;
+		new GameObject ("Tip").transform.parent = fin;
+		return preview;
+	}
+
 	private static List<UISprite> sprites(string name, Transform parent){
 		List<UISprite> list = new List<UISprite> ();
 		for (int i = 0; i < 4; i++) {
