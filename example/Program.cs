@@ -16,6 +16,8 @@ public static class Program {
 		shopPage ();
 		shop ();
 		rolePreview ();
+		waveBSQX ();
+		waveFBL ();
 	}
 
 	private static void title(string name){
@@ -203,6 +205,72 @@ public static class Program {
 			bool ended = preview.updatePlayingAnimation ();
 			if (frame % 5 == 0 || ended)
 				Console.WriteLine ("  frame {0}: jump at {1:P0}, speed {2}{3}", frame, animation ["jump"].normalizedTime, animation ["jump"].speed, ended ? ", ended" : "");
+		}
+	}
+
+	private static void heights(WaveShapeSource wave, float z, params float[] xs){
+		Console.Write ("  heights at z {0}:", z);
+		foreach (float x in xs) {
+			Console.Write (" x {0}: {1:F1}", x, wave.getPlayerHeight (x, z));
+		}
+		Console.WriteLine ();
+	}
+
+	private static void points(WaveShapeSource wave){
+		foreach (float z in new float[] { 40, 150, 250 }) {
+			Console.WriteLine ("  at z {0}: wave height scale {1:F3}, player z angle {2:F2}, x edge {3:F1}", z,
+				wave.getWaveHeightScale (z), wave.getPlayerZAngle (z), wave.getWaveXEdge (z));
+		}
+	}
+
+	private static string spraying(WaveShapeSource wave){
+		List<int> playing = new List<int> ();
+		for (int i = 0; i < wave.waveDownParticles.Count; i++) {
+			if (wave.waveDownParticles [i].isPlaying)
+				playing.Add (i);
+		}
+		return string.Join (" ", playing);
+	}
+
+	private static void waveBSQX(){
+		title ("Wave BSQX");
+		WaveShapeBSQX wave = Scenes.ocean<WaveShapeBSQX> ();
+		for (int frame = 1; frame <= 30; frame++) {
+			Scenes.frames (1);
+			wave.updateWaveStandUp (frame / 30f);
+			if (frame % 10 == 0)
+				Console.WriteLine ("  standing up, {0:P0}: crest at z 40 {1:F1}", frame / 30f, wave.getPlayerHeight (-5, 40));
+		}
+		heights (wave, 40, -30, -20, -5, 0, 5, 30, 100);
+		heights (wave, 150, -20, -5, 0, 5, 30, 100);
+		points (wave);
+		float height = wave.getRealPlayerHeight (2, 60);
+		Console.WriteLine ("  real height at x 2, z 60: {0:F2}, row {1}, column {2}, x scale {3:F2}", height,
+			wave.getCurHeightZIndex (), wave.getCurHeightXIndex (), wave.getCurHeightXScale ());
+		for (int frame = 1; frame <= 100; frame++) {
+			Scenes.frames (1);
+			wave.updateWaveHeadFlow (1);
+			wave.updateWaveMaxHeight ();
+			if (frame % 10 == 0)
+				Console.WriteLine ("  {0:F2} s: head offset {1:F1}, crest at z 40 {2:F1}, spraying [{3}]", Time.time,
+					wave.getWaveHeadOffsetDis (), wave.getPlayerHeight (-5, 40), spraying (wave));
+		}
+	}
+
+	private static void waveFBL(){
+		title ("Wave FBL");
+		WaveShapeFBL wave = Scenes.ocean<WaveShapeFBL> ();
+		heights (wave, 40, 0, 10, 20, 28, 30, 32, 35);
+		heights (wave, 150, 0, 10, 20, 28, 30, 32, 35);
+		points (wave);
+		Console.WriteLine ("  real height at x 30, z 60: {0:F2}", wave.getRealPlayerHeight (30, 60));
+		for (int frame = 1; frame <= 120; frame++) {
+			Scenes.frames (1);
+			wave.updateWaveHeadFlow (1);
+			wave.updateWaveMaxHeight ();
+			if (frame % 10 == 0)
+				Console.WriteLine ("  {0:F2} s: head edge at z 20 {1:F1}, at z 40 {2:F1}, at z 60 {3:F1}", Time.time,
+					wave.getWaveXEdge (20), wave.getWaveXEdge (40), wave.getWaveXEdge (60));
 		}
 	}
 

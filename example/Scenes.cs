@@ -72,6 +72,25 @@ public static class Scenes {
 		return preview;
 	}
 
+	/// <summary>
+	/// An ocean of the given wave kind, 40 by 130 vertices over 39 by 129, so that a vertex
+	/// stands one unit from the next before the kind stretches the rows; with spray particles
+	/// along its length, 16 apart from z -48, and its grid handed to the kind as the ocean's
+	/// code does.
+	/// </summary>
+	public static T ocean<T>() where T : WaveShapeSource {
+		T wave = add<T> ("Ocean");
+		wave.oceanTransform = wave.transform;
+		wave.xWidth = 20;
+		wave.xHeight = 24;
+		wave.waveDownParticles = new List<ParticleSystem> ();
+		for (int i = 0; i < 16; i++) {
+			wave.waveDownParticles.Add (add<ParticleSystem> ("Spray" + i, wave.transform));
+		}
+		wave.initWaveShape (new Vector3[40 * 130], new Vector2[40 * 130], new Vector3 (39, 1, 129), 40, 130);
+		return wave;
+	}
+
 	private static List<UISprite> sprites(string name, Transform parent){
 		List<UISprite> list = new List<UISprite> ();
 		for (int i = 0; i < 4; i++) {
