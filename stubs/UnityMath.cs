@@ -13,10 +13,6 @@ namespace UnityEngine {
 			this.y = y;
 		}
 
-		public static Vector2 zero {
-			get { return new Vector2 (0, 0); }
-		}
-
 		public static Vector2 Scale(Vector2 a, Vector2 b){
 			return new Vector2 (a.x * b.x, a.y * b.y);
 		}
@@ -25,20 +21,12 @@ namespace UnityEngine {
 			return new Vector2 (a.x + b.x, a.y + b.y);
 		}
 
-		public static Vector2 operator -(Vector2 a, Vector2 b){
-			return new Vector2 (a.x - b.x, a.y - b.y);
-		}
-
 		public static Vector2 operator *(Vector2 a, float d){
 			return new Vector2 (a.x * d, a.y * d);
 		}
 
 		public static Vector2 operator *(float d, Vector2 a){
 			return a * d;
-		}
-
-		public override string ToString(){
-			return string.Format ("({0:F1}, {1:F1})", x, y);
 		}
 	}
 
@@ -237,10 +225,6 @@ namespace UnityEngine {
 
 		public static Color gray {
 			get { return new Color (0.5f, 0.5f, 0.5f, 1); }
-		}
-
-		public override string ToString(){
-			return string.Format ("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 }

@@ -35,10 +35,6 @@ public class ShopTests {
 		Scenes.frames (1);
 	}
 
-	private static bool[] running(Transform part){
-		return System.Array.ConvertAll (part.GetComponents<UITweener> (), t => t.enabled);
-	}
-
 	private UIShopPartActionManager page(Transform group){
 		return group.GetComponent<UIShopPartActionManager> ();
 	}
@@ -51,7 +47,7 @@ public class ShopTests {
 		Assert.Equal (Vector3.zero, shop.transform.localPosition);
 		Assert.Equal (new[] { ScreenKind.ShopScreen }, GameState.Instance.screenKinds);
 		Assert.Equal (Vector3.zero, shop.dolarGroup.localPosition);
-		Assert.Equal (new[] { false, true }, running (page (shop.dolarGroup).parts [1]));
+		Assert.Equal (new[] { false, true }, UITests.running (page (shop.dolarGroup).parts [1]));
 		shop.addHideAction ();
 		Assert.Equal (new Vector3 (0, 800, 0), shop.transform.localPosition);
 		Assert.Empty (GameState.Instance.screenKinds);
@@ -62,14 +58,14 @@ public class ShopTests {
 		shop.addShowAction ();
 		Scenes.frames (10);
 		UICamera.touch (shop.rightButton);
-		Assert.Equal (new[] { true, false }, running (shop.dolarGroup));
-		Assert.Equal (new[] { true, false }, running (page (shop.goldGroup).parts [0]));
+		Assert.Equal (new[] { true, false }, UITests.running (shop.dolarGroup));
+		Assert.Equal (new[] { true, false }, UITests.running (page (shop.goldGroup).parts [0]));
 		Assert.Equal ("Dollar", shop.leftLabel.text);
 		Assert.Equal ("DAILY SPECIALS", shop.rightLabel.text);
 		Scenes.frames (10);
 		UICamera.touch (shop.leftButton);
-		Assert.Equal (new[] { false, true }, running (shop.goldGroup));
-		Assert.Equal (new[] { false, true }, running (page (shop.dolarGroup).parts [2]));
+		Assert.Equal (new[] { false, true }, UITests.running (shop.goldGroup));
+		Assert.Equal (new[] { false, true }, UITests.running (page (shop.dolarGroup).parts [2]));
 		Assert.Equal ("Gold", shop.rightLabel.text);
 	}
 

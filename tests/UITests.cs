@@ -10,7 +10,7 @@ public class UITests {
 		EngineLoop.clear ();
 	}
 
-	private static int[] widths(List<UISprite> bar){
+	internal static int[] widths(List<UISprite> bar){
 		return bar.ConvertAll (s => s.width).ToArray ();
 	}
 
@@ -122,7 +122,7 @@ public class UITests {
 		Assert.Equal (0.85f, items [0].sprite.transform.parent.localScale.x, 3);
 	}
 
-	private static bool[] running(Transform part){
+	internal static bool[] running(Transform part){
 		return System.Array.ConvertAll (part.GetComponents<UITweener> (), t => t.enabled);
 	}
 
