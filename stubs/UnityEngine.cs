@@ -27,7 +27,7 @@ namespace UnityEngine {
 			return copies [original];
 		}
 
-		private static GameObject copyTree(GameObject original, Transform parent, Dictionary<Object, Object> copies){
+		private static void copyTree(GameObject original, Transform parent, Dictionary<Object, Object> copies){
 			GameObject copy = new GameObject (original.name);
 			copy.layer = original.layer;
 			copies [original] = copy;
@@ -43,14 +43,13 @@ namespace UnityEngine {
 			for (int i = 0; i < original.transform.childCount; i++) {
 				copyTree (original.transform.GetChild (i).gameObject, copy.transform, copies);
 			}
-			return copy;
 		}
 
 		private static object copyValue(object value, Dictionary<Object, Object> copies){
 			Object copy;
 			if (value is Object && copies.TryGetValue ((Object)value, out copy))
 				return copy;
-			if (!(value is IList) || value is string)
+			if (!(value is IList))
 				return value;
 			IList list = (IList)value;
 			IList result = value is Array
