@@ -62,6 +62,7 @@ public class Role3DActionManager : MonoBehaviour {
 	/// </summary>
 	private void initActionShow(){
 		PlayerAnimation.Play (actionName);
+		PlayerAnimation [actionName].time = 0f;
 		isPlay = false;
 		isPause = false;
 		PlayerAnimation [actionName].speed = 1f;

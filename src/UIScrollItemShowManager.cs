@@ -62,8 +62,8 @@ public class UIScrollItemShowManager : MonoBehaviour {
 			isShowing = false;
 		}
 		// Linear fade and shrink. At alpha 0.5, the sprite alpha is about 0.706 and the scale 0.9.
-		// At full distance the last values are left as they are.
-		if (alpha <= 1 - ValvoVex.Eps) {
+		// At full distance the dark, smallest end values are set once and then left as they are.
+		if (alpha <= 1 - ValvoVex.Eps || sprite.alpha > darkColor) {
 			sprite.alpha=(1-alpha)*(1-darkColor)+darkColor;
 			parentScale.localScale = Vector3.one*((1-minScale)*(1-alpha)+minScale);
 		}

@@ -305,10 +305,10 @@ public class WaveShapeBSQX : WaveShapeSource
 		this.WaveFrontHeightScale = new float[this.g_height];
 		UnityEngine.Vector2 vector = new UnityEngine.Vector2(1f / ((float)this.g_width - 1f), 1f / ((float)this.g_height - 1f));
 		this.t_vertices = new UnityEngine.Vector3[this.g_height * this.g_width];
+		this.curWaveStateMaxX = this.waveHeadDownLenth * 16f / 10f - this.lenth;
 		this.initWaveHeightScale(this.size.y);
 		this.initFlowDownShapeBerierP(this.waveHeadDownLenth);
 		this.initBezierPoint();
-		this.curWaveStateMaxX = this.waveHeadDownLenth * 16f / 10f - this.lenth;
 		this.sizeScale = new UnityEngine.Vector3(this.size.x / ((float)this.g_width - 1f), this.size.y, this.size.z / ((float)this.g_height - 1f));
 		this.initWaveMaxHeight();
 		for (int j = 0; j < this.g_height; j++)
@@ -680,9 +680,9 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			num = 0;
 		}
-		else if (num >= this.UpEdge.Length)
+		else if (num >= this.UpEdge.Length - 1)
 		{
-			num = this.UpEdge.Length - 1;
+			num = this.UpEdge.Length - 2;
 		}
 		return num;
 	}
@@ -752,7 +752,7 @@ public class WaveShapeBSQX : WaveShapeSource
 					num2 = num5;
 				}
 			}
-			this.UpEdge[i] = num2 - this.g_height * i;
+			this.UpEdge[i] = num2 - this.g_width * i;
 			this.waveMaxHeight[i] = this.getWaveMaxHeight(UnityEngine.Time.time, base.t_vertices[num2].y, base.t_vertices[num2].z, WaveFrontHeightScale[i] * this.WaveBackHeightScale[i] * this.curStandUpProcess) * this.curStandUpProcess * this.curStandUpProcess * WaveFrontHeightScale[i] * this.WaveBackHeightScale[i];
 			
 			float heightOffset = this.waveMaxHeight[i] - base.t_vertices[num2].y;

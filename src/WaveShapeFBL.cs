@@ -159,12 +159,12 @@ public class WaveShapeFBL : WaveShapeSource
         float a = -1.0f * curXheight;
         float b = waveUpWidth * curXheight - 2.0f * _waveUpK;
         float c = waveUpWidth * _waveUpK;
-        waveUpA = (-1.0f * b - Mathf.Sqrt(a * a - 4.0f * a * c)) / 2.0f / a;
+        waveUpA = (-1.0f * b - Mathf.Sqrt(b * b - 4.0f * a * c)) / 2.0f / a;
         waveUpB = curXheight + _waveUpK / waveUpA;
         //下坡
         b = waveUpWidth * curXheight - 2.0f * waveDownK;
         c = waveUpWidth * waveDownK;
-        waveDownA = (-1.0f * b + Mathf.Sqrt(a * a - 4.0f * a * c)) / 2.0f / a;
+        waveDownA = (-1.0f * b + Mathf.Sqrt(b * b - 4.0f * a * c)) / 2.0f / a;
         waveDownB = curXheight + waveDownK / waveDownA;
 
         WaveFrontDownA = -1 * cc / (curXheight - bb) / (curXheight - bb);
@@ -180,7 +180,7 @@ public class WaveShapeFBL : WaveShapeSource
         float a1 = -1.0f * curXheight;
         float b1 = a * curXheight - 2.0f * waveUpK;
         float c1 = a * waveUpK;
-        waveUpA = (-1.0f * b1 - Mathf.Sqrt(a1 * a1 - 4.0f * a1 * c1)) / 2.0f / a1;
+        waveUpA = (-1.0f * b1 - Mathf.Sqrt(b1 * b1 - 4.0f * a1 * c1)) / 2.0f / a1;
         waveUpB = curXheight + waveUpK / waveUpA;
     }
     /// <summary>
@@ -921,8 +921,8 @@ public class WaveShapeFBL : WaveShapeSource
         int index = (int)getNoChangedLocalZ(localz / sizeScale.z);
         if (index < 0)
             index = 0;
-        else if (index >= UpEdge.Length)
-            index = UpEdge.Length - 1;
+        else if (index >= UpEdge.Length - 1)
+            index = UpEdge.Length - 2;
         return index;
     }
     public override float getRealPlayerHeight(float _x, float _z, bool isBack = false)

@@ -30,11 +30,13 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Starts the clip from its beginning.
+		/// Starts the clip from its beginning; a clip that is already playing goes on from where it
+		/// is.
 		/// </summary>
 		public bool Play(string name){
+			if (playing != this [name])
+				this [name].time = 0;
 			playing = this [name];
-			playing.time = 0;
 			return true;
 		}
 

@@ -58,7 +58,7 @@ public class RolePreviewTests {
 			if (preview.updatePlayingAnimation ())
 				ends += i + " ";
 		}
-		Assert.Equal ("36 ", ends);
+		Assert.Equal ("35 ", ends);
 		Assert.Equal (0f, jump ().speed);
 		Assert.InRange (jump ().normalizedTime, 0.01f, 0.03f);
 	}
@@ -76,7 +76,7 @@ public class RolePreviewTests {
 	}
 
 	[Fact]
-	public void endIsFoundWhenTheClipWrapsPastIt(){
+	public void endIsFoundWhenTheClipWrapsPastItOrReaches99PercentAndTheClipRewinds(){
 		preview.setRole (0, boardPrefab);
 		preview.initActionShow (ActionKind.Jump);
 		preview.playOnce ();
@@ -86,5 +86,14 @@ public class RolePreviewTests {
 		Assert.False (preview.updatePlayingAnimation ());
 		EngineLoop.step (0.3f);
 		Assert.True (preview.updatePlayingAnimation ());
+		Assert.False (preview.updatePlayingAnimation ());
+		preview.playOnce ();
+		EngineLoop.step (1.194f);
+		Assert.True (preview.updatePlayingAnimation ());
+		Assert.Equal (0f, jump ().normalizedTime);
+		Assert.False (preview.updatePlayingAnimation ());
+		preview.playOnce ();
+		Scenes.frames (1);
+		Assert.False (preview.updatePlayingAnimation ());
 	}
 }

@@ -111,15 +111,15 @@ public class UITests {
 	}
 
 	[Fact]
-	public void scrollItemAtFullDistanceKeepsItsLastValues(){
+	public void scrollItemJumpingToFullDistanceTakesTheEndValues(){
 		Transform scrollView;
 		List<UIScrollItemShowManager> items = Scenes.scrollItems (1, out scrollView);
 		scrollView.localPosition = new Vector3 (-60, 0, 0);
 		Scenes.frames (1);
 		scrollView.localPosition = new Vector3 (-200, 0, 0);
 		Scenes.frames (1);
-		Assert.Equal (0.5588f, items [0].sprite.alpha, 3);
-		Assert.Equal (0.85f, items [0].sprite.transform.parent.localScale.x, 3);
+		Assert.Equal (0.4118f, items [0].sprite.alpha, 3);
+		Assert.Equal (0.8f, items [0].sprite.transform.parent.localScale.x, 3);
 	}
 
 	internal static bool[] running(Transform part){

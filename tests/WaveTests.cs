@@ -18,14 +18,20 @@ public class WaveTests {
 	public void bsqxStandsUpToACrestAboveFlatWaterAndItsHeadMovesOn(){
 		WaveShapeBSQX wave = Scenes.ocean<WaveShapeBSQX> ();
 		Assert.Equal (0, wave.getPlayerHeight (-5, 40), 1);
+		// Row 60 (z 69), the furthest that the head flows, keeps the full height.
+		Assert.Equal (1f, wave.getWaveHeightScale (69));
+		Assert.True (wave.getWaveHeightScale (89) < 1f);
 		for (int frame = 1; frame <= 30; frame++) {
 			Scenes.frames (1);
 			wave.updateWaveStandUp (frame / 30f);
 		}
 		Assert.InRange (wave.getPlayerHeight (-5, 40), 24, 27);
 		Assert.Equal (0, wave.getPlayerHeight (100, 40), 1);
+		// Past the far end of the ocean, at z 300, the last rows are read: the wave is flat there.
+		Assert.Equal (0, wave.getPlayerHeight (-5, 300), 1);
 		flow (wave);
 		Assert.Equal (24, wave.getWaveHeadOffsetDis ());
+		Assert.All (wave.UpEdge, column => Assert.InRange (column, 0, 39));
 		for (int i = 0; i < 20; i++)
 			flow (wave);
 		Assert.InRange (wave.getWaveHeadOffsetDis (), 10, 20);
@@ -57,6 +63,8 @@ public class WaveTests {
 		WaveShapeFBL wave = Scenes.ocean<WaveShapeFBL> ();
 		Assert.Equal (24, wave.getPlayerHeight (28, 40), 1);
 		Assert.Equal (0, wave.getPlayerHeight (0, 40));
+		Assert.Equal (0, wave.getPlayerHeight (28, 300));
+		Assert.Equal (wave.getWaveXEdge (270), wave.getWaveXEdge (300), 1);
 		float edge = wave.getWaveXEdge (40);
 		for (int i = 0; i < 30; i++)
 			flow (wave);
