@@ -34,9 +34,10 @@ namespace UnityEngine {
 		/// is.
 		/// </summary>
 		public bool Play(string name){
-			if (playing != this [name])
-				this [name].time = 0;
-			playing = this [name];
+			AnimationState state = this [name];
+			if (playing != state)
+				state.time = 0;
+			playing = state;
 			return true;
 		}
 
