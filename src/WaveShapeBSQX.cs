@@ -3,18 +3,18 @@ using UnityEngine;
 
 public class WaveShapeBSQX : WaveShapeSource
 {
-	private UnityEngine.Vector3[] frontP;
-	private UnityEngine.Vector3[] backP;
-	private UnityEngine.Vector3[] topP;
+	private Vector3[] frontP;
+	private Vector3[] backP;
+	private Vector3[] topP;
 	private float curStandUpProcess;
-	private UnityEngine.Vector3[] fP_start;
-	private UnityEngine.Vector3[] bp_start;
-	private UnityEngine.Vector3[] fp;
-	private UnityEngine.Vector3[] fp_end;
-	private UnityEngine.Vector3[] bp;
-	private UnityEngine.Vector3[] bp_end;
-	private UnityEngine.Vector3 tp;
-	private UnityEngine.Vector3 sizeScale;
+	private Vector3[] fP_start;
+	private Vector3[] bp_start;
+	private Vector3[] fp;
+	private Vector3[] fp_end;
+	private Vector3[] bp;
+	private Vector3[] bp_end;
+	private Vector3 tp;
+	private Vector3 sizeScale;
 	private int g_height;
 	private int g_width;
 	private float fpProcess = 0.95f;
@@ -33,7 +33,7 @@ public class WaveShapeBSQX : WaveShapeSource
 	public float flowDownShapeDistanceScale = 1.7f;
 	public float flowDownShapeStartScale = 0.75f;
 	public float flowDownShapeP1Scale = 1.2f;
-	private UnityEngine.Vector3 curWaveState = default(UnityEngine.Vector3);
+	private Vector3 curWaveState;
 	private float curWaveStateMaxX;
 	private float curWaveHeadOffset = 24f;
 	public int waveMovingState;
@@ -55,10 +55,10 @@ public class WaveShapeBSQX : WaveShapeSource
 	private const float maxZAngle = 3f;
 	private float maxHeightBackXOffset = -7.5f;
 	private float maxHeightfrontXOffset = 1.8f;
-	private UnityEngine.Vector2 FlowDownShaperP0;
-	private UnityEngine.Vector2 FlowDownShaperP1;
-	private UnityEngine.Vector2 FlowDownShaperP2;
-	private UnityEngine.Vector3 dynamicDraw(int y, float process, float heightScale)
+	private Vector2 FlowDownShaperP0;
+	private Vector2 FlowDownShaperP1;
+	private Vector2 FlowDownShaperP2;
+	private Vector3 dynamicDraw(int y, float process, float heightScale)
 	{
 		for (int i = 0; i < fp.Length; i++)
 		{
@@ -68,13 +68,13 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			backP[j] = getPosState(bp[j], bp_end[j], process, j == 0);
 		}
-		UnityEngine.Vector3 vector = UnityEngine.Vector3.zero;
-		UnityEngine.Vector3 vector2 = UnityEngine.Vector3.zero;
+		Vector3 vector = Vector3.zero;
+		Vector3 vector2 = Vector3.zero;
 		for (int k = g_width - 1, num = g_width / 2; k >= num; k--)
 		{
 			int num2 = y * g_width + g_width - 1 - k;
-			vector = base.BaseT_vertices[num2];
-			float t = (float)(k - num) * 1f / ((float)g_width / 2f);
+			vector = this.BaseT_vertices[num2];
+			float t = (k - num) * 1f / (g_width / 2f);
 			vector2 = this.getBezier(backP, t);
 			vector.x = vector2.z;
 			vector.y = vector2.y * heightScale;
@@ -83,8 +83,8 @@ public class WaveShapeBSQX : WaveShapeSource
 		for (int l = g_width / 2 - 1; l >= 0; l--)
 		{
 			int num3 = y * g_width + g_width - 1 - l;
-			vector = base.BaseT_vertices[num3];
-			float t2 = (float)l * 1f * (2f / (float)g_width);
+			vector = this.BaseT_vertices[num3];
+			float t2 = l * 1f * (2f / g_width);
 			vector2 = this.getBezier(frontP, t2);
 			vector.x = vector2.z;
 			vector.y = vector2.y * heightScale;
@@ -99,12 +99,12 @@ public class WaveShapeBSQX : WaveShapeSource
 			this.waveHeightIndex = 0;
 			for (int i = g_width - 1, num = g_width / 2; i >= num; i--)
 			{
-				float t = (float)(i - num) * 1f / ((float)g_width / 2f);
+				float t = (i - num) * 1f / (g_width / 2f);
 				this.initOceanTagentDir(this.waveHeightIndex++, this.getBezier(this.bp, t));
 			}
 			for (int j = g_width / 2 - 1; j >= 0; j--)
 			{
-				float t2 = (float)j * 1f * (2f / (float)g_width);
+				float t2 = j * 1f * (2f / g_width);
 				this.initOceanTagentDir(this.waveHeightIndex++, this.getBezier(this.fp, t2));
 			}
 			this.shoudWaveHeighInit = false;
@@ -121,8 +121,8 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			backP[j] = getPosState(bp_start[j], bp[j], process, j < 3);
 		}
-		UnityEngine.Vector3 vector = UnityEngine.Vector3.zero;
-		UnityEngine.Vector3 vector2 = UnityEngine.Vector3.zero;
+		Vector3 vector = Vector3.zero;
+		Vector3 vector2 = Vector3.zero;
 		if (this.shoudWaveHeighInit)
 		{
 			this.waveHeightIndex = 0;
@@ -130,8 +130,8 @@ public class WaveShapeBSQX : WaveShapeSource
 		for (int k = g_width - 1, num = g_width / 2; k >= num; k--)
 		{
 			int num2 = y * g_width + g_width - 1 - k;
-			vector = base.BaseT_vertices[num2];
-			float t = (float)(k - num) * 1f / ((float)g_width / 2f);
+			vector = this.BaseT_vertices[num2];
+			float t = (k - num) * 1f / (g_width / 2f);
 			vector2 = this.getBezier(backP, t);
 			vector.x = vector2.z;
 			vector.y = vector2.y * heightScale;
@@ -140,25 +140,25 @@ public class WaveShapeBSQX : WaveShapeSource
 		for (int l = g_width / 2 - 1; l >= 0; l--)
 		{
 			int num3 = y * g_width + g_width - 1 - l;
-			vector = base.BaseT_vertices[num3];
-			float t2 = (float)l * 1f * (2f / (float)g_width);
+			vector = this.BaseT_vertices[num3];
+			float t2 = l * 1f * (2f / g_width);
 			vector2 = this.getBezier(frontP, t2);
 			vector.x = vector2.z;
 			vector.y = vector2.y * heightScale;
 			this.t_vertices[num3] = vector;
 		}
-		int num4 = (int)(this.fpProcess * ((float)g_width / 2f));
-		int num5 = (int)(this.bpProcess * ((float)g_width / 2f)) + g_width / 2;
+		int num4 = (int)(this.fpProcess * (g_width / 2f));
+		int num5 = (int)(this.bpProcess * (g_width / 2f)) + g_width / 2;
 		int num6 = num5 - num4;
-		UnityEngine.Vector3 posState = this.getPosState(this.fP_start[this.fP_start.Length - 1], this.tp, process, true);
-		UnityEngine.Vector3 vector3 = new UnityEngine.Vector3(posState.z, posState.y * heightScale, this.t_vertices[y * g_width + g_width - 1 - num4].z);
+		Vector3 posState = this.getPosState(this.fP_start[this.fP_start.Length - 1], this.tp, process, true);
+		Vector3 vector3 = new Vector3(posState.z, posState.y * heightScale, this.t_vertices[y * g_width + g_width - 1 - num4].z);
 		this.topP[0] = this.t_vertices[y * g_width + g_width - 1 - num4];
 		this.topP[1] = vector3;
 		this.topP[2] = this.t_vertices[y * g_width + g_width - 1 - num5];
 		for (int m = num4; m <= num5; m++)
 		{
 			int num7 = y * g_width + g_width - 1 - m;
-			float t3 = (float)(m - num4) * 1f / (float)num6;
+			float t3 = (m - num4) * 1f / num6;
 			vector2 = this.getBezier(this.topP, t3);
 			this.t_vertices[num7] = vector2;
 		}
@@ -172,22 +172,22 @@ public class WaveShapeBSQX : WaveShapeSource
 			this.dynamicWaveStandUp(i, process, WaveFrontHeightScale[i] * this.WaveBackHeightScale[i]);
 		}
 	}
-	private void initOceanTagentDir(int t, UnityEngine.Vector3 new_position)
+	private void initOceanTagentDir(int t, Vector3 new_position)
 	{
-		this.BaseBigWaveHeight[t] = new UnityEngine.Vector2(new_position.z, new_position.y);
+		this.BaseBigWaveHeight[t] = new Vector2(new_position.z, new_position.y);
 		if (t > 0)
 		{
-			this.BaseBigWaveTagentDir[t - 1] = new UnityEngine.Vector3(this.BaseBigWaveHeight[t - 1].x - this.BaseBigWaveHeight[t].x, this.BaseBigWaveHeight[t - 1].y - this.BaseBigWaveHeight[t].y, 0f);
+			this.BaseBigWaveTagentDir[t - 1] = new Vector3(this.BaseBigWaveHeight[t - 1].x - this.BaseBigWaveHeight[t].x, this.BaseBigWaveHeight[t - 1].y - this.BaseBigWaveHeight[t].y, 0f);
 			this.BaseBigWaveTagentDir[t] = this.BaseBigWaveTagentDir[t - 1];
 		}
 		if (t > 0)
 		{
-			this.BaseBigWaveAngle[t - 1] = 57.29578f * UnityEngine.Mathf.Atan2(this.BaseBigWaveHeight[t].y - this.BaseBigWaveHeight[t - 1].y, this.BaseBigWaveHeight[t].x - this.BaseBigWaveHeight[t - 1].x);
+			this.BaseBigWaveAngle[t - 1] = Mathf.Rad2Deg * Mathf.Atan2(this.BaseBigWaveHeight[t].y - this.BaseBigWaveHeight[t - 1].y, this.BaseBigWaveHeight[t].x - this.BaseBigWaveHeight[t - 1].x);
 		}
 	}
-	private UnityEngine.Vector3 getPosState(UnityEngine.Vector3 start, UnityEngine.Vector3 end, float process, bool isHasGravity)
+	private Vector3 getPosState(Vector3 start, Vector3 end, float process, bool isHasGravity)
 	{
-		process = UnityEngine.Mathf.Clamp01(process);
+		process = Mathf.Clamp01(process);
 		float num = 1f;
 		if (isHasGravity)
 		{
@@ -198,8 +198,8 @@ public class WaveShapeBSQX : WaveShapeSource
 			num = process;
 		}
 
-		UnityEngine.Vector3 vector = end - start;
-		return start + new UnityEngine.Vector3(vector.x, vector.y * num, vector.z * process);
+		Vector3 vector = end - start;
+		return start + new Vector3(vector.x, vector.y * num, vector.z * process);
 	}
 	private int getCmn(int m, int n)
 	{
@@ -227,10 +227,10 @@ public class WaveShapeBSQX : WaveShapeSource
 		}
 		return num;
 	}
-	private UnityEngine.Vector3 getBezier(UnityEngine.Vector3[] pos, float t)
+	private Vector3 getBezier(Vector3[] pos, float t)
 	{
 		int num = pos.Length;
-		UnityEngine.Vector3 vector = UnityEngine.Vector3.zero;
+		Vector3 vector = Vector3.zero;
 		for (int i = 0; i < num; i++)
 		{
 			vector += this.getCmn(num - 1, i) * this.getPow(t, i) * this.getPow(1f - t, num - 1 - i) * pos[i];
@@ -239,44 +239,44 @@ public class WaveShapeBSQX : WaveShapeSource
 	}
 	private void initBezierPoint()
 	{
-		this.fP_start = new UnityEngine.Vector3[5];
-		this.fP_start[0] = new UnityEngine.Vector3(0f, 0f, 120f);
-		this.fP_start[1] = new UnityEngine.Vector3(0f, 0f, 25f);
-		this.fP_start[2] = new UnityEngine.Vector3(0f, 0f, 0f);
-		this.fP_start[3] = new UnityEngine.Vector3(0f, 0f, 2.6f);
-		this.fP_start[4] = new UnityEngine.Vector3(0f, 0f, 0f);
-		this.fp = new UnityEngine.Vector3[5];
-		this.fp[0] = new UnityEngine.Vector3(0f, 0f, 120f);
-		this.fp[1] = new UnityEngine.Vector3(0f, 0f, 25f);
-		this.fp[2] = new UnityEngine.Vector3(0f, 0f, 0f);
-		this.fp[3] = new UnityEngine.Vector3(0f, 17.3f, 2.9f);
-		this.fp[4] = new UnityEngine.Vector3(0f, 24f, 0f);
-		this.tp = new UnityEngine.Vector3(0f, 25.5f, 0f);
-		this.fp_end = new UnityEngine.Vector3[5];
-		this.fp_end[0] = new UnityEngine.Vector3(0f, 0f, 120f);
-		this.fp_end[1] = new UnityEngine.Vector3(0f, 0f, 25f);
-		this.fp_end[2] = new UnityEngine.Vector3(0f, -6f, -29.7f);
-		this.fp_end[3] = new UnityEngine.Vector3(0f, 49.9f, 8.6f);
-		this.fp_end[4] = new UnityEngine.Vector3(0f, 2.4f, 21.5f);
-		this.bp_start = new UnityEngine.Vector3[4];
-		this.bp_start[0] = new UnityEngine.Vector3(0f, 0f, 0f);
-		this.bp_start[1] = new UnityEngine.Vector3(0f, 0f, -11.45f);
-		this.bp_start[2] = new UnityEngine.Vector3(0f, 0f, -19.6f);
-		this.bp_start[3] = new UnityEngine.Vector3(0f, 0f, -60f);
-		this.bp = new UnityEngine.Vector3[4];
-		this.bp[0] = new UnityEngine.Vector3(0f, 24f, 0f);
-		this.bp[1] = new UnityEngine.Vector3(0f, 25.6f, 0f);
-		this.bp[2] = new UnityEngine.Vector3(0f, 28f, -11f);
-		this.bp[3] = new UnityEngine.Vector3(0f, 0f, -32f);
+		this.fP_start = new Vector3[5];
+		this.fP_start[0] = new Vector3(0f, 0f, 120f);
+		this.fP_start[1] = new Vector3(0f, 0f, 25f);
+		this.fP_start[2] = new Vector3(0f, 0f, 0f);
+		this.fP_start[3] = new Vector3(0f, 0f, 2.6f);
+		this.fP_start[4] = new Vector3(0f, 0f, 0f);
+		this.fp = new Vector3[5];
+		this.fp[0] = new Vector3(0f, 0f, 120f);
+		this.fp[1] = new Vector3(0f, 0f, 25f);
+		this.fp[2] = new Vector3(0f, 0f, 0f);
+		this.fp[3] = new Vector3(0f, 17.3f, 2.9f);
+		this.fp[4] = new Vector3(0f, 24f, 0f);
+		this.tp = new Vector3(0f, 25.5f, 0f);
+		this.fp_end = new Vector3[5];
+		this.fp_end[0] = new Vector3(0f, 0f, 120f);
+		this.fp_end[1] = new Vector3(0f, 0f, 25f);
+		this.fp_end[2] = new Vector3(0f, -6f, -29.7f);
+		this.fp_end[3] = new Vector3(0f, 49.9f, 8.6f);
+		this.fp_end[4] = new Vector3(0f, 2.4f, 21.5f);
+		this.bp_start = new Vector3[4];
+		this.bp_start[0] = new Vector3(0f, 0f, 0f);
+		this.bp_start[1] = new Vector3(0f, 0f, -11.45f);
+		this.bp_start[2] = new Vector3(0f, 0f, -19.6f);
+		this.bp_start[3] = new Vector3(0f, 0f, -60f);
+		this.bp = new Vector3[4];
+		this.bp[0] = new Vector3(0f, 24f, 0f);
+		this.bp[1] = new Vector3(0f, 25.6f, 0f);
+		this.bp[2] = new Vector3(0f, 28f, -11f);
+		this.bp[3] = new Vector3(0f, 0f, -32f);
 		this.xHeight = this.bp[0].y;
-		this.bp_end = new UnityEngine.Vector3[4];
-		this.bp_end[0] = new UnityEngine.Vector3(0f, 2.4f, 21.5f);
-		this.bp_end[1] = new UnityEngine.Vector3(0f, 31.7f, 18.5f);
-		this.bp_end[2] = new UnityEngine.Vector3(0f, 34.4f, -11f);
-		this.bp_end[3] = new UnityEngine.Vector3(0f, 0f, -32f);
-		this.frontP = new UnityEngine.Vector3[this.fp.Length];
-		this.backP = new UnityEngine.Vector3[this.bp.Length];
-		this.topP = new UnityEngine.Vector3[3];
+		this.bp_end = new Vector3[4];
+		this.bp_end[0] = new Vector3(0f, 2.4f, 21.5f);
+		this.bp_end[1] = new Vector3(0f, 31.7f, 18.5f);
+		this.bp_end[2] = new Vector3(0f, 34.4f, -11f);
+		this.bp_end[3] = new Vector3(0f, 0f, -32f);
+		this.frontP = new Vector3[this.fp.Length];
+		this.backP = new Vector3[this.bp.Length];
+		this.topP = new Vector3[3];
 		this.EdgeMinX = this.bp_end[this.bp_end.Length - 1].z;
 		this.EdgeMaxX = this.fp[0].z;
 		this.MaxXPos = 0f;
@@ -289,7 +289,7 @@ public class WaveShapeBSQX : WaveShapeSource
 		this.UnderWaterMinX = 14f;
 	}
 
-	public override void initWaveShape(UnityEngine.Vector3[] _BaseT_vertices, Vector2[] _uv, UnityEngine.Vector3 _size, int _g_width, int _g_height)
+	public override void initWaveShape(Vector3[] _BaseT_vertices, Vector2[] _uv, Vector3 _size, int _g_width, int _g_height)
 	{
 		this.size = _size;
 		this.uv = _uv;
@@ -303,31 +303,31 @@ public class WaveShapeBSQX : WaveShapeSource
 			this.WaveYProcess[i] = 0f;
 		}
 		this.WaveFrontHeightScale = new float[this.g_height];
-		UnityEngine.Vector2 vector = new UnityEngine.Vector2(1f / ((float)this.g_width - 1f), 1f / ((float)this.g_height - 1f));
-		this.t_vertices = new UnityEngine.Vector3[this.g_height * this.g_width];
+		Vector2 vector = new Vector2(1f / (this.g_width - 1f), 1f / (this.g_height - 1f));
+		this.t_vertices = new Vector3[this.g_height * this.g_width];
 		this.curWaveStateMaxX = this.waveHeadDownLenth * 16f / 10f - this.lenth;
 		this.initWaveHeightScale(this.size.y);
 		this.initFlowDownShapeBerierP(this.waveHeadDownLenth);
 		this.initBezierPoint();
-		this.sizeScale = new UnityEngine.Vector3(this.size.x / ((float)this.g_width - 1f), this.size.y, this.size.z / ((float)this.g_height - 1f));
+		this.sizeScale = new Vector3(this.size.x / (this.g_width - 1f), this.size.y, this.size.z / (this.g_height - 1f));
 		this.initWaveMaxHeight();
 		for (int j = 0; j < this.g_height; j++)
 		{
-			this.WaveBackHeightScale[j] = this.getWaveBackHeightScale((float)j);
+			this.WaveBackHeightScale[j] = this.getWaveBackHeightScale(j);
 			for (int k = 0; k < this.g_width; k++)
 			{
 				int num = j * this.g_width + k;
-				UnityEngine.Vector3 a = new UnityEngine.Vector3((float)k, 0f, (float)j);
-				base.BaseT_vertices[num] = UnityEngine.Vector3.Scale(this.sizeScale, a);
-				if ((float)j < this.y_pos - this.waveHeadDownLenth)
+				Vector3 a = new Vector3(k, 0f, j);
+				this.BaseT_vertices[num] = Vector3.Scale(this.sizeScale, a);
+				if (j < this.y_pos - this.waveHeadDownLenth)
 				{
-					base.BaseT_vertices[num].z = base.BaseT_vertices[num].z * 3f - 2f * (this.y_pos - this.waveHeadDownLenth) * this.sizeScale.z;
+					this.BaseT_vertices[num].z = this.BaseT_vertices[num].z * 3f - 2f * (this.y_pos - this.waveHeadDownLenth) * this.sizeScale.z;
 				}
-				else if ((float)j > this.y_pos + this.waveHeadDownLenth)
+				else if (j > this.y_pos + this.waveHeadDownLenth)
 				{
-					base.BaseT_vertices[num].z = this.getChangedLocalZ((float)j) * this.sizeScale.z;
+					this.BaseT_vertices[num].z = this.getChangedLocalZ(j) * this.sizeScale.z;
 				}
-				this.uv[j * this.g_width + k] = UnityEngine.Vector2.Scale(new UnityEngine.Vector2((float)k, (float)j), vector);
+				this.uv[j * this.g_width + k] = Vector2.Scale(new Vector2(k, j), vector);
 			}
 		}
 		this.addBigWave();
@@ -345,7 +345,7 @@ public class WaveShapeBSQX : WaveShapeSource
 	{
 		for (int i = 0; i < this.g_height; i++)
 		{
-			WaveFrontHeightScale[i] = this.getWaveHeightScale((float)i, curXHeight);
+			WaveFrontHeightScale[i] = this.getWaveHeightScale(i, curXHeight);
 		}
 	}
 	private float getMaxForwardLenth()
@@ -356,17 +356,17 @@ public class WaveShapeBSQX : WaveShapeSource
 	{
 		if (this.BaseBigWaveHeight == null || this.BaseBigWaveHeight.Length == 0)
 		{
-			this.BaseBigWaveHeight = new UnityEngine.Vector2[this.g_width];
-			this.BaseBigWaveTagentDir = new UnityEngine.Vector3[this.g_width];
+			this.BaseBigWaveHeight = new Vector2[this.g_width];
+			this.BaseBigWaveTagentDir = new Vector3[this.g_width];
 			this.BaseBigWaveAngle = new float[this.g_width];
 		}
 		this.waveMovingState = 0;
 		this.waveHeightIndex = 0;
 		this.updateWaveStandUp(0f);
 	}
-	protected override UnityEngine.Vector3 FlushWaveProcessShape(int y, float WaveFlowHeadDownProcess, float WaveFrontHeightScale, bool shoudWaveHeighInit, float curXheight, float waveBackHeightScale = 1f, float heightScale = 1f)
+	protected override Vector3 FlushWaveProcessShape(int y, float WaveFlowHeadDownProcess, float WaveFrontHeightScale, bool shoudWaveHeighInit, float curXheight, float waveBackHeightScale = 1f, float heightScale = 1f)
 	{
-		UnityEngine.Vector3 vector = this.dynamicDraw(y, WaveFlowHeadDownProcess, WaveFrontHeightScale * waveBackHeightScale);
+		Vector3 vector = this.dynamicDraw(y, WaveFlowHeadDownProcess, WaveFrontHeightScale * waveBackHeightScale);
 		this.updateWaveParticle(vector, WaveFlowHeadDownProcess);
 		return vector;
 	}
@@ -396,12 +396,12 @@ public class WaveShapeBSQX : WaveShapeSource
 	{
 		this.waveMaxHeight = new float[this.g_height];
 		this.WaveBackHeightScale = new float[this.g_height];
-		this.waveMaxHeightMoveSpeed = 3.14159274f / (this.WaveFlowDownTime + this.WaveFlowDownSecondStepTime);
+		this.waveMaxHeightMoveSpeed = Mathf.PI / (this.WaveFlowDownTime + this.WaveFlowDownSecondStepTime);
 	}
 	private float getWaveMaxHeight(float time, float y, float z, float yScale)
 	{
 		float num = this.waveMaxHeightMoveSpeed * time + z * this.waveMaxHeightXFactor + this.waveHeightMoveOffset;
-		return this.xHeight + (ZMyth.Sin(ZMyth.Cos(num) * 3.14159274f / 2f) + 1f) / 2f * this.waveMaxHeightFactor * yScale;
+		return this.xHeight + (ZMyth.Sin(ZMyth.Cos(num) * Mathf.PI / 2f) + 1f) / 2f * this.waveMaxHeightFactor * yScale;
 	}
 	private void addWaveHeadFlow()
 	{
@@ -411,21 +411,21 @@ public class WaveShapeBSQX : WaveShapeSource
 		}
 		this.curWaveState.x = this.curWaveStateMaxX;
 		this.curWaveState.y = this.waveHeadDownLenth;
-		this.curWaveState.z = UnityEngine.Time.time;
+		this.curWaveState.z = Time.time;
 		this.waveMovingState = 1;
 	}
 	private void initFlowDownShapeBerierP(float lenth)
 	{
-		this.FlowDownShaperP0 = new UnityEngine.Vector2(this.flowDownShapeStartScale * lenth, this.getWaveFlowDownShape(this.flowDownShapeStartScale * lenth, lenth));
-		this.FlowDownShaperP1 = new UnityEngine.Vector2(lenth * this.flowDownShapeP1Scale, 0f);
-		this.FlowDownShaperP2 = new UnityEngine.Vector2(lenth * this.flowDownShapeDistanceScale, 0f);
+		this.FlowDownShaperP0 = new Vector2(this.flowDownShapeStartScale * lenth, this.getWaveFlowDownShape(this.flowDownShapeStartScale * lenth, lenth));
+		this.FlowDownShaperP1 = new Vector2(lenth * this.flowDownShapeP1Scale, 0f);
+		this.FlowDownShaperP2 = new Vector2(lenth * this.flowDownShapeDistanceScale, 0f);
 	}
 	private float getWaveFlowDownShape(float x, float lenth)
 	{
-		float num = UnityEngine.Mathf.Cos(x / lenth * 3.14159274f / 2f);
-		if ((double)num >= 0.0)
+		float num = Mathf.Cos(x / lenth * Mathf.PI / 2f);
+		if (num >= 0f)
 		{
-			return UnityEngine.Mathf.Sqrt(UnityEngine.Mathf.Sqrt(num));
+			return Mathf.Sqrt(Mathf.Sqrt(num));
 		}
 		return 0f;
 	}
@@ -449,23 +449,23 @@ public class WaveShapeBSQX : WaveShapeSource
 			this.isHeadFrontDonwOk = true;
 			for (int i = 0; i < waveHeadStart; i++)
 			{
-				this.WaveYProcess[i] = UnityEngine.Mathf.Lerp(this.WaveYProcess[i], 1f, UnityEngine.Time.deltaTime * _Scale);
+				this.WaveYProcess[i] = Mathf.Lerp(this.WaveYProcess[i], 1f, Time.deltaTime * _Scale);
 				this.FlushWaveProcessShape(i, this.WaveYProcess[i] * downProcss, this.WaveFrontHeightScale[i], false, this.waveMaxHeight[i], this.WaveBackHeightScale[i], 1f);
-				if ((double)(this.WaveYProcess[i] * downProcss) <= 1.0 - ZMyth.Eps)
+				if (this.WaveYProcess[i] * downProcss <= 1f - ZMyth.Eps)
 				{
 					this.isHeadFrontDonwOk = false;
 				}
 			}
 		}
-		for (int j = waveHeadStart, num2 = UnityEngine.Mathf.Min(this.g_height, UnityEngine.Mathf.CeilToInt(endY)); j < num2; j++)
+		for (int j = waveHeadStart, num2 = Mathf.Min(this.g_height, Mathf.CeilToInt(endY)); j < num2; j++)
 		{
-			if ((float)j < waveHeadOffset)
+			if (j < waveHeadOffset)
 			{
-				this.WaveYProcess[j] = UnityEngine.Mathf.Lerp(this.WaveYProcess[j], 1f, UnityEngine.Time.deltaTime * _Scale);
+				this.WaveYProcess[j] = Mathf.Lerp(this.WaveYProcess[j], 1f, Time.deltaTime * _Scale);
 			}
-			else if ((float)j <= waveHeadOffset + this.waveHeadDownLenth * this.flowDownShapeDistanceScale)
+			else if (j <= waveHeadOffset + this.waveHeadDownLenth * this.flowDownShapeDistanceScale)
 			{
-				this.WaveYProcess[j] = UnityEngine.Mathf.Lerp(this.WaveYProcess[j], this.getWaveFlowDownShaper((float)j - waveHeadOffset, this.waveHeadDownLenth), UnityEngine.Time.deltaTime * _Scale);
+				this.WaveYProcess[j] = Mathf.Lerp(this.WaveYProcess[j], this.getWaveFlowDownShaper(j - waveHeadOffset, this.waveHeadDownLenth), Time.deltaTime * _Scale);
 			}
 			else
 			{
@@ -473,19 +473,19 @@ public class WaveShapeBSQX : WaveShapeSource
 			}
 			this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], 1f);
 			
-			if (this.isHeadFrontDonwOk && (double)(this.WaveYProcess[j] * downProcss) > 1.0 - ZMyth.Eps)
+			if (this.isHeadFrontDonwOk && this.WaveYProcess[j] * downProcss > 1f - ZMyth.Eps)
 			{
-				num = UnityEngine.Mathf.Max(j, num);
+				num = Mathf.Max(j, num);
 			}
 		}
 		return num;
 	}
-	private UnityEngine.Vector3 getBerierPos(UnityEngine.Vector3 t0, UnityEngine.Vector3 t1, UnityEngine.Vector3 t2, UnityEngine.Vector3 t3, float t)
+	private Vector3 getBerierPos(Vector3 t0, Vector3 t1, Vector3 t2, Vector3 t3, float t)
 	{
 		float num = 1f - t;
 		return num * num * num * t0 + 3f * t1 * t * num * num + 3f * t2 * t * t * num + t3 * t * t * t;
 	}
-	private UnityEngine.Vector2 getBerierPos(UnityEngine.Vector2 t0, UnityEngine.Vector2 t1, UnityEngine.Vector2 t2, float t)
+	private Vector2 getBerierPos(Vector2 t0, Vector2 t1, Vector2 t2, float t)
 	{
 		float num = 1f - t;
 		return num * num * t0 + 2f * t1 * num * t + t2 * t * t;
@@ -504,15 +504,15 @@ public class WaveShapeBSQX : WaveShapeSource
 		}
 		else
 		{
-			float num2 = UnityEngine.Mathf.Clamp01((UnityEngine.Time.time - this.curWaveState.z) / (this.WaveFlowDownTime + this.WaveFlowDownSecondStepTime));
+			float num2 = Mathf.Clamp01((Time.time - this.curWaveState.z) / (this.WaveFlowDownTime + this.WaveFlowDownSecondStepTime));
 			this.waveHeadOffset = num - num2 * this.curWaveState.x;
-			int num3 = UnityEngine.Mathf.Max(0, UnityEngine.Mathf.CeilToInt(this.waveHeadOffset));
+			int num3 = Mathf.Max(0, Mathf.CeilToInt(this.waveHeadOffset));
 			float num4 = this.waveHeadOffset + this.curWaveState.x + this.waveHeadDownLenth * this.flowDownShapeDistanceScale;
 			if (this.waveMovingState == 1)
 			{
 				this.curMaxFlowDownHeadLenth = num3;
 				this.updateWaveMovingState1(num3, num4, num, downProcss);
-				if (UnityEngine.Time.time - this.curWaveState.z > this.WaveFlowDownTime)
+				if (Time.time - this.curWaveState.z > this.WaveFlowDownTime)
 				{
 					this.waveMovingState = 2;
 					this.deltaTime = 0f;
@@ -520,9 +520,9 @@ public class WaveShapeBSQX : WaveShapeSource
 			}
 			else if (this.waveMovingState == 2)
 			{
-				num3 = UnityEngine.Mathf.Max(num3, this.curMaxFlowDownHeadLenth);
+				num3 = Mathf.Max(num3, this.curMaxFlowDownHeadLenth);
 				this.curMaxFlowDownHeadLenth = this.updateWaveMovingState2(num3, num4, this.curWaveState.x + this.waveHeadOffset, this.recoverSpeedDamp, downProcss);
-				this.deltaTime += UnityEngine.Time.deltaTime;
+				this.deltaTime += Time.deltaTime;
 				if (this.deltaTime >= this.WaveFlowDownSecondStepTime)
 				{
 					this.waveMovingState = 0;
@@ -536,27 +536,27 @@ public class WaveShapeBSQX : WaveShapeSource
 	}
 	private void updateWaveMovingState1(int startY, float endY, float moveProcess, float downProcss)
 	{
-		float num = UnityEngine.Mathf.Clamp01((UnityEngine.Time.time - this.curWaveState.z) / this.WaveFlowDownTime);
+		float num = Mathf.Clamp01((Time.time - this.curWaveState.z) / this.WaveFlowDownTime);
 		num *= num;
-		int num2 = UnityEngine.Mathf.Min(UnityEngine.Mathf.CeilToInt(moveProcess + this.curWaveStateMaxX + this.flowDownShapeDistanceScale * this.waveHeadDownLenth), this.g_height);
+		int num2 = Mathf.Min(Mathf.CeilToInt(moveProcess + this.curWaveStateMaxX + this.flowDownShapeDistanceScale * this.waveHeadDownLenth), this.g_height);
 		int num3 = -1;
-		UnityEngine.Vector2 start = new UnityEngine.Vector2((float)startY, 1f);
-		UnityEngine.Vector2 vector = new UnityEngine.Vector2(0f, 1f);
-		UnityEngine.Vector2 vector2 = new UnityEngine.Vector2((float)startY + this.curWaveState.x, num);
+		Vector2 start = new Vector2(startY, 1f);
+		Vector2 vector = new Vector2(0f, 1f);
+		Vector2 vector2 = new Vector2(startY + this.curWaveState.x, num);
 		for (int i = startY; i < num2; i++)
 		{
-			if ((float)i <= (float)startY + this.curWaveState.x)
+			if (i <= startY + this.curWaveState.x)
 			{
-				float waveFlowDownShaper = this.getWaveFlowDownShaper((float)i - this.waveHeadOffset, this.waveHeadDownLenth);
-				float waveFlowDownShaper2 = this.getWaveFlowDownShaper((float)i - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num;
+				float waveFlowDownShaper = this.getWaveFlowDownShaper(i - this.waveHeadOffset, this.waveHeadDownLenth);
+				float waveFlowDownShaper2 = this.getWaveFlowDownShaper(i - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num;
 				if (waveFlowDownShaper2 >= waveFlowDownShaper)
 				{
 					num3 = i;
-					vector = new UnityEngine.Vector2((float)num3, waveFlowDownShaper2);
-					float x = ((float)startY + this.curWaveState.x) * num + (float)num3 * (1f - num);
+					vector = new Vector2(num3, waveFlowDownShaper2);
+					float x = (startY + this.curWaveState.x) * num + num3 * (1f - num);
 					float num4 = (startY + num3) / 2;
-					vector2 = new UnityEngine.Vector2(x, this.getWaveFlowDownShaper(x - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num);
-					start = new UnityEngine.Vector2(num4, this.getWaveFlowDownShaper(num4 - this.waveHeadOffset, this.waveHeadDownLenth));
+					vector2 = new Vector2(x, this.getWaveFlowDownShaper(x - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num);
+					start = new Vector2(num4, this.getWaveFlowDownShaper(num4 - this.waveHeadOffset, this.waveHeadDownLenth));
 					break;
 				}
 			}
@@ -565,10 +565,10 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			if (num3 == -1)
 			{
-				if ((float)j <= endY)
+				if (j <= endY)
 				{
-					float waveFlowDownShaper3 = this.getWaveFlowDownShaper((float)j - this.waveHeadOffset, this.waveHeadDownLenth);
-					float waveFlowDownShaper4 = this.getWaveFlowDownShaper((float)j - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num;
+					float waveFlowDownShaper3 = this.getWaveFlowDownShaper(j - this.waveHeadOffset, this.waveHeadDownLenth);
+					float waveFlowDownShaper4 = this.getWaveFlowDownShaper(j - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num;
 					if (waveFlowDownShaper4 >= waveFlowDownShaper3)
 					{
 						this.WaveYProcess[j] = waveFlowDownShaper4;
@@ -581,22 +581,22 @@ public class WaveShapeBSQX : WaveShapeSource
 					}
 				}
 			}
-			else if ((float)j <= endY)
+			else if (j <= endY)
 			{
-				if ((float)j < start.x)
+				if (j < start.x)
 				{
-					this.WaveYProcess[j] = this.getWaveFlowDownShaper((float)j - this.waveHeadOffset, this.waveHeadDownLenth);
+					this.WaveYProcess[j] = this.getWaveFlowDownShaper(j - this.waveHeadOffset, this.waveHeadDownLenth);
 					this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], 1f);
 				}
-				else if ((float)j <= vector2.x)
+				else if (j <= vector2.x)
 				{
-					float y = this.getBerierPos(start, vector, vector2, ((float)j - start.x) * 1f / (vector2.x - start.x)).y;
+					float y = this.getBerierPos(start, vector, vector2, (j - start.x) * 1f / (vector2.x - start.x)).y;
 					this.WaveYProcess[j] = y;
 					this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], 1f);
 				}
 				else
 				{
-					this.WaveYProcess[j] = this.getWaveFlowDownShaper((float)j - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num;
+					this.WaveYProcess[j] = this.getWaveFlowDownShaper(j - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num;
 					this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], 1f);
 				}
 			}
@@ -615,7 +615,7 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			return 0f;
 		}
-		return -Mathf.Clamp01(num / ((float)this.g_height_front - this.curMaxForwardLenth)) * 3f;
+		return -Mathf.Clamp01(num / (this.g_height_front - this.curMaxForwardLenth)) * maxZAngle;
 	}
 	private float getNoChangedLocalZ(float localZ)
 	{
@@ -627,27 +627,27 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			return localZ;
 		}
-		if (localZ < ((float)this.g_height_front - (this.y_pos + this.waveHeadDownLenth)) * this.stretchWaveWidthScale + (this.y_pos + this.waveHeadDownLenth))
+		if (localZ < (this.g_height_front - (this.y_pos + this.waveHeadDownLenth)) * this.stretchWaveWidthScale + (this.y_pos + this.waveHeadDownLenth))
 		{
 			return (localZ - (this.y_pos + this.waveHeadDownLenth)) / this.stretchWaveWidthScale + (this.y_pos + this.waveHeadDownLenth);
 		}
-		return (localZ - (((float)this.g_height_front - (this.y_pos + this.waveHeadDownLenth)) * this.stretchWaveWidthScale + (this.y_pos + this.waveHeadDownLenth))) / this.stretchWaveFrontScale + (float)this.g_height_front;
+		return (localZ - ((this.g_height_front - (this.y_pos + this.waveHeadDownLenth)) * this.stretchWaveWidthScale + (this.y_pos + this.waveHeadDownLenth))) / this.stretchWaveFrontScale + this.g_height_front;
 	}
 
 	private float getChangedLocalZ(float loacalZ)
 	{
-		if (loacalZ < (float)this.g_height_front)
+		if (loacalZ < this.g_height_front)
 		{
 			return (loacalZ - (this.y_pos + this.waveHeadDownLenth)) * this.stretchWaveWidthScale + (this.y_pos + this.waveHeadDownLenth);
 		}
-		return (loacalZ - (float)this.g_height_front) * this.stretchWaveFrontScale + ((float)this.g_height_front - (this.y_pos + this.waveHeadDownLenth)) * this.stretchWaveWidthScale + (this.y_pos + this.waveHeadDownLenth);
+		return (loacalZ - this.g_height_front) * this.stretchWaveFrontScale + (this.g_height_front - (this.y_pos + this.waveHeadDownLenth)) * this.stretchWaveWidthScale + (this.y_pos + this.waveHeadDownLenth);
 	}
 
 	public override float getWaveHeightScale(float j, bool isShowLog = false)
 	{
 		if (isShowLog)
 		{
-			UnityEngine.Debug.Log((this.getNoChangedLocalZ(j)) + ":" + getWaveHeightScale(this.getNoChangedLocalZ(j), this.xHeight) + " " +xHeight);
+			Debug.Log((this.getNoChangedLocalZ(j)) + ":" + getWaveHeightScale(this.getNoChangedLocalZ(j), this.xHeight) + " " +xHeight);
 		}
 		return this.getWaveHeightScale(this.getNoChangedLocalZ(j), this.xHeight);
 	}
@@ -657,7 +657,7 @@ public class WaveShapeBSQX : WaveShapeSource
 		if (!this.isInitedHeightScale)
 		{
 			this.curMaxForwardLenth = this.getMaxForwardLenth() + 5f;
-			float num = (float)this.g_height_front - this.curMaxForwardLenth;
+			float num = this.g_height_front - this.curMaxForwardLenth;
 			this.WaveHeightScaleA = curXHeight / num / num;
 			this.isInitedHeightScale = true;
 		}
@@ -671,7 +671,7 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			return 1f;
 		}
-		return UnityEngine.Mathf.Clamp01((-1f * this.WaveHeightScaleA * num * num + curXHeight) / curXHeight);
+		return Mathf.Clamp01((-1f * this.WaveHeightScaleA * num * num + curXHeight) / curXHeight);
 	}
 	private int getZIndex(float z)
 	{
@@ -721,7 +721,7 @@ public class WaveShapeBSQX : WaveShapeSource
 		float num2 = this.y_pos - this.waveHeadDownLenth;
 		if (y < num2)
 		{
-			float num3 = UnityEngine.Mathf.Clamp01(1f - y / num2);
+			float num3 = Mathf.Clamp01(1f - y / num2);
 			num = 1f - num3 * num3;
 		}
 		return num;
@@ -738,24 +738,24 @@ public class WaveShapeBSQX : WaveShapeSource
 			for (int j = 0; j < this.g_width; j++)
 			{
 				int num5 = i * this.g_width + j;
-				if ((double)base.t_vertices[num5].x > (double)this.maxHeightBackXOffset && num3 == -1)
+				if (this.t_vertices[num5].x > this.maxHeightBackXOffset && num3 == -1)
 				{
 					num3 = num5;
 				}
-				if ((double)base.t_vertices[num5].x > (double)this.maxHeightfrontXOffset && num4 == -1)
+				if (this.t_vertices[num5].x > this.maxHeightfrontXOffset && num4 == -1)
 				{
 					num4 = num5;
 				}
-				if (Mathf.Abs(base.t_vertices[num5].x) < num)
+				if (Mathf.Abs(this.t_vertices[num5].x) < num)
 				{
-					num = Mathf.Abs(base.t_vertices[num5].x);
+					num = Mathf.Abs(this.t_vertices[num5].x);
 					num2 = num5;
 				}
 			}
 			this.UpEdge[i] = num2 - this.g_width * i;
-			this.waveMaxHeight[i] = this.getWaveMaxHeight(UnityEngine.Time.time, base.t_vertices[num2].y, base.t_vertices[num2].z, WaveFrontHeightScale[i] * this.WaveBackHeightScale[i] * this.curStandUpProcess) * this.curStandUpProcess * this.curStandUpProcess * WaveFrontHeightScale[i] * this.WaveBackHeightScale[i];
+			this.waveMaxHeight[i] = this.getWaveMaxHeight(Time.time, this.t_vertices[num2].y, this.t_vertices[num2].z, WaveFrontHeightScale[i] * this.WaveBackHeightScale[i] * this.curStandUpProcess) * this.curStandUpProcess * this.curStandUpProcess * WaveFrontHeightScale[i] * this.WaveBackHeightScale[i];
 			
-			float heightOffset = this.waveMaxHeight[i] - base.t_vertices[num2].y;
+			float heightOffset = this.waveMaxHeight[i] - this.t_vertices[num2].y;
 			if (num3 != -1 && num4 != -1)
 			{
 				for (int k = num3; k < num4; k++)
@@ -763,13 +763,13 @@ public class WaveShapeBSQX : WaveShapeSource
 					float t = 1f;
 					if (k < num2)
 					{
-						t = 1f - UnityEngine.Mathf.Clamp01(Mathf.Abs(base.t_vertices[k].x / this.maxHeightBackXOffset));
+						t = 1f - Mathf.Clamp01(Mathf.Abs(this.t_vertices[k].x / this.maxHeightBackXOffset));
 					}
 					else
 					{
-						t = 1f - UnityEngine.Mathf.Clamp01(Mathf.Abs(base.t_vertices[k].x / this.maxHeightfrontXOffset));
+						t = 1f - Mathf.Clamp01(Mathf.Abs(this.t_vertices[k].x / this.maxHeightfrontXOffset));
 					}
-					base.t_vertices[k].y += heightOffset * t;
+					this.t_vertices[k].y += heightOffset * t;
 				}
 			}
 		}
@@ -803,7 +803,7 @@ public class WaveShapeBSQX : WaveShapeSource
 		float num2 = _z - this.OceanPos.z;
 		this.zIndex = this.getZIndex(num2);
 		float num3 = this.WaveFrontHeightScale[this.zIndex];
-		int num4 = UnityEngine.Mathf.CeilToInt(this.getMaxForwardLenth());
+		int num4 = Mathf.CeilToInt(this.getMaxForwardLenth());
 		if (this.zIndex < num4)
 		{
 			this.zIndex = num4;
@@ -835,7 +835,7 @@ public class WaveShapeBSQX : WaveShapeSource
 			num9 = this.t_vertices.Length - 1;
 			num6 = num9 - this.g_width;
 		}
-		if (UnityEngine.Mathf.Abs(num11) < ZMyth.Eps)
+		if (Mathf.Abs(num11) < ZMyth.Eps)
 		{
 			num10 = 1f;
 		}
@@ -843,16 +843,16 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			num10 = (num2 - this.t_vertices[num6].z) / num11;
 		}
-		UnityEngine.Vector3 vector = this.t_vertices[num6] + (this.t_vertices[num7] - this.t_vertices[num6]) * num10;
-		UnityEngine.Vector3 vector2 = this.t_vertices[num8] + (this.t_vertices[num9] - this.t_vertices[num8]) * num10;
+		Vector3 vector = this.t_vertices[num6] + (this.t_vertices[num7] - this.t_vertices[num6]) * num10;
+		Vector3 vector2 = this.t_vertices[num8] + (this.t_vertices[num9] - this.t_vertices[num8]) * num10;
 		num11 = vector.x - vector2.x;
-		if (UnityEngine.Mathf.Abs(num11) < ZMyth.Eps)
+		if (Mathf.Abs(num11) < ZMyth.Eps)
 		{
 			this.xScale = 1f;
 		}
 		else
 		{
-			this.xScale = UnityEngine.Mathf.Clamp01((num - vector2.x) / num11);
+			this.xScale = Mathf.Clamp01((num - vector2.x) / num11);
 		}
 		return (vector2.y + (vector.y - vector2.y) * this.xScale) * num3 + this.OceanPos.y;
 	}

@@ -310,7 +310,7 @@ public class WaveShapeFBL : WaveShapeSource
                         }
                         if (waveHeightIndex > 1)
                         {
-                            BaseBigWaveAngle[waveHeightIndex - 2] = 57.29578f * Mathf.Atan2(BaseBigWaveHeight[waveHeightIndex - 1].y - BaseBigWaveHeight[waveHeightIndex - 2].y, BaseBigWaveHeight[waveHeightIndex - 1].x - BaseBigWaveHeight[waveHeightIndex - 2].x);
+                            BaseBigWaveAngle[waveHeightIndex - 2] = Mathf.Rad2Deg * Mathf.Atan2(BaseBigWaveHeight[waveHeightIndex - 1].y - BaseBigWaveHeight[waveHeightIndex - 2].y, BaseBigWaveHeight[waveHeightIndex - 1].x - BaseBigWaveHeight[waveHeightIndex - 2].x);
                         }
                         isWaveHeightInited = true;
                         min_x = Mathf.Max(min_x, cur_pos.x);

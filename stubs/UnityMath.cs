@@ -150,8 +150,9 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = (float)Math.PI / 180f;
-		public const float Rad2Deg = 180f / (float)Math.PI;
+		public const float Rad2Deg = (float)(180 / Math.PI);
 
 		public static float Clamp(float value, float min, float max){
 			return value < min ? min : (value > max ? max : value);
