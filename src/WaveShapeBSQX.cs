@@ -68,27 +68,27 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			backP[j] = getPosState(bp[j], bp_end[j], process, j == 0);
 		}
-		Vector3 vector = Vector3.zero;
-		Vector3 vector2 = Vector3.zero;
-		for (int k = g_width - 1, num = g_width / 2; k >= num; k--)
+		Vector3 vertex = Vector3.zero;
+		Vector3 curvePos = Vector3.zero;
+		for (int k = g_width - 1, half = g_width / 2; k >= half; k--)
 		{
-			int num2 = y * g_width + g_width - 1 - k;
-			vector = this.BaseT_vertices[num2];
-			float t = (k - num) * 1f / (g_width / 2f);
-			vector2 = this.getBezier(backP, t);
-			vector.x = vector2.z;
-			vector.y = vector2.y * heightScale;
-			this.t_vertices[num2] = vector;
+			int index = y * g_width + g_width - 1 - k;
+			vertex = this.BaseT_vertices[index];
+			float t = (k - half) * 1f / (g_width / 2f);
+			curvePos = this.getBezier(backP, t);
+			vertex.x = curvePos.z;
+			vertex.y = curvePos.y * heightScale;
+			this.t_vertices[index] = vertex;
 		}
 		for (int l = g_width / 2 - 1; l >= 0; l--)
 		{
-			int num3 = y * g_width + g_width - 1 - l;
-			vector = this.BaseT_vertices[num3];
-			float t2 = l * 1f * (2f / g_width);
-			vector2 = this.getBezier(frontP, t2);
-			vector.x = vector2.z;
-			vector.y = vector2.y * heightScale;
-			this.t_vertices[num3] = vector;
+			int index = y * g_width + g_width - 1 - l;
+			vertex = this.BaseT_vertices[index];
+			float t = l * 1f * (2f / g_width);
+			curvePos = this.getBezier(frontP, t);
+			vertex.x = curvePos.z;
+			vertex.y = curvePos.y * heightScale;
+			this.t_vertices[index] = vertex;
 		}
 		return this.t_vertices[y * g_width + g_width / 2];
 	}
@@ -97,15 +97,15 @@ public class WaveShapeBSQX : WaveShapeSource
 		if (this.shoudWaveHeighInit)
 		{
 			this.waveHeightIndex = 0;
-			for (int i = g_width - 1, num = g_width / 2; i >= num; i--)
+			for (int i = g_width - 1, half = g_width / 2; i >= half; i--)
 			{
-				float t = (i - num) * 1f / (g_width / 2f);
+				float t = (i - half) * 1f / (g_width / 2f);
 				this.initOceanTagentDir(this.waveHeightIndex++, this.getBezier(this.bp, t));
 			}
 			for (int j = g_width / 2 - 1; j >= 0; j--)
 			{
-				float t2 = j * 1f * (2f / g_width);
-				this.initOceanTagentDir(this.waveHeightIndex++, this.getBezier(this.fp, t2));
+				float t = j * 1f * (2f / g_width);
+				this.initOceanTagentDir(this.waveHeightIndex++, this.getBezier(this.fp, t));
 			}
 			this.shoudWaveHeighInit = false;
 		}
@@ -121,46 +121,46 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			backP[j] = getPosState(bp_start[j], bp[j], process, j < 3);
 		}
-		Vector3 vector = Vector3.zero;
-		Vector3 vector2 = Vector3.zero;
+		Vector3 vertex = Vector3.zero;
+		Vector3 curvePos = Vector3.zero;
 		if (this.shoudWaveHeighInit)
 		{
 			this.waveHeightIndex = 0;
 		}
-		for (int k = g_width - 1, num = g_width / 2; k >= num; k--)
+		for (int k = g_width - 1, half = g_width / 2; k >= half; k--)
 		{
-			int num2 = y * g_width + g_width - 1 - k;
-			vector = this.BaseT_vertices[num2];
-			float t = (k - num) * 1f / (g_width / 2f);
-			vector2 = this.getBezier(backP, t);
-			vector.x = vector2.z;
-			vector.y = vector2.y * heightScale;
-			this.t_vertices[num2] = vector;
+			int index = y * g_width + g_width - 1 - k;
+			vertex = this.BaseT_vertices[index];
+			float t = (k - half) * 1f / (g_width / 2f);
+			curvePos = this.getBezier(backP, t);
+			vertex.x = curvePos.z;
+			vertex.y = curvePos.y * heightScale;
+			this.t_vertices[index] = vertex;
 		}
 		for (int l = g_width / 2 - 1; l >= 0; l--)
 		{
-			int num3 = y * g_width + g_width - 1 - l;
-			vector = this.BaseT_vertices[num3];
-			float t2 = l * 1f * (2f / g_width);
-			vector2 = this.getBezier(frontP, t2);
-			vector.x = vector2.z;
-			vector.y = vector2.y * heightScale;
-			this.t_vertices[num3] = vector;
+			int index = y * g_width + g_width - 1 - l;
+			vertex = this.BaseT_vertices[index];
+			float t = l * 1f * (2f / g_width);
+			curvePos = this.getBezier(frontP, t);
+			vertex.x = curvePos.z;
+			vertex.y = curvePos.y * heightScale;
+			this.t_vertices[index] = vertex;
 		}
-		int num4 = (int)(this.fpProcess * (g_width / 2f));
-		int num5 = (int)(this.bpProcess * (g_width / 2f)) + g_width / 2;
-		int num6 = num5 - num4;
+		int topStart = (int)(this.fpProcess * (g_width / 2f));
+		int topEnd = (int)(this.bpProcess * (g_width / 2f)) + g_width / 2;
+		int topWidth = topEnd - topStart;
 		Vector3 posState = this.getPosState(this.fP_start[this.fP_start.Length - 1], this.tp, process, true);
-		Vector3 vector3 = new Vector3(posState.z, posState.y * heightScale, this.t_vertices[y * g_width + g_width - 1 - num4].z);
-		this.topP[0] = this.t_vertices[y * g_width + g_width - 1 - num4];
-		this.topP[1] = vector3;
-		this.topP[2] = this.t_vertices[y * g_width + g_width - 1 - num5];
-		for (int m = num4; m <= num5; m++)
+		Vector3 topPoint = new Vector3(posState.z, posState.y * heightScale, this.t_vertices[y * g_width + g_width - 1 - topStart].z);
+		this.topP[0] = this.t_vertices[y * g_width + g_width - 1 - topStart];
+		this.topP[1] = topPoint;
+		this.topP[2] = this.t_vertices[y * g_width + g_width - 1 - topEnd];
+		for (int m = topStart; m <= topEnd; m++)
 		{
-			int num7 = y * g_width + g_width - 1 - m;
-			float t3 = (m - num4) * 1f / num6;
-			vector2 = this.getBezier(this.topP, t3);
-			this.t_vertices[num7] = vector2;
+			int index = y * g_width + g_width - 1 - m;
+			float t = (m - topStart) * 1f / topWidth;
+			curvePos = this.getBezier(this.topP, t);
+			this.t_vertices[index] = curvePos;
 		}
 	}
 	public override void updateWaveStandUp(float process)
@@ -188,54 +188,54 @@ public class WaveShapeBSQX : WaveShapeSource
 	private Vector3 getPosState(Vector3 start, Vector3 end, float process, bool isHasGravity)
 	{
 		process = Mathf.Clamp01(process);
-		float num = 1f;
+		float yProcess = 1f;
 		if (isHasGravity)
 		{
-			num = process * process;
+			yProcess = process * process;
 		}
 		else
 		{
-			num = process;
+			yProcess = process;
 		}
 
-		Vector3 vector = end - start;
-		return start + new Vector3(vector.x, vector.y * num, vector.z * process);
+		Vector3 delta = end - start;
+		return start + new Vector3(delta.x, delta.y * yProcess, delta.z * process);
 	}
 	private int getCmn(int m, int n)
 	{
-		int num = 1;
+		int result = 1;
 		if (n == 0)
 		{
-			return num;
+			return result;
 		}
 		for (int i = n + 1; i <= m; i++)
 		{
-			num *= i;
+			result *= i;
 		}
 		for (int j = 2; j <= m - n; j++)
 		{
-			num /= j;
+			result /= j;
 		}
-		return num;
+		return result;
 	}
 	private float getPow(float x, int cnt)
 	{
-		float num = 1f;
+		float result = 1f;
 		for (int i = 0; i < cnt; i++)
 		{
-			num *= x;
+			result *= x;
 		}
-		return num;
+		return result;
 	}
 	private Vector3 getBezier(Vector3[] pos, float t)
 	{
-		int num = pos.Length;
-		Vector3 vector = Vector3.zero;
-		for (int i = 0; i < num; i++)
+		int count = pos.Length;
+		Vector3 result = Vector3.zero;
+		for (int i = 0; i < count; i++)
 		{
-			vector += this.getCmn(num - 1, i) * this.getPow(t, i) * this.getPow(1f - t, num - 1 - i) * pos[i];
+			result += this.getCmn(count - 1, i) * this.getPow(t, i) * this.getPow(1f - t, count - 1 - i) * pos[i];
 		}
-		return vector;
+		return result;
 	}
 	private void initBezierPoint()
 	{
@@ -303,7 +303,7 @@ public class WaveShapeBSQX : WaveShapeSource
 			this.WaveYProcess[i] = 0f;
 		}
 		this.WaveFrontHeightScale = new float[this.g_height];
-		Vector2 vector = new Vector2(1f / (this.g_width - 1f), 1f / (this.g_height - 1f));
+		Vector2 scale = new Vector2(1f / (this.g_width - 1f), 1f / (this.g_height - 1f));
 		this.t_vertices = new Vector3[this.g_height * this.g_width];
 		this.curWaveStateMaxX = this.waveHeadDownLenth * 16f / 10f - this.lenth;
 		this.initWaveHeightScale(this.size.y);
@@ -316,18 +316,18 @@ public class WaveShapeBSQX : WaveShapeSource
 			this.WaveBackHeightScale[j] = this.getWaveBackHeightScale(j);
 			for (int k = 0; k < this.g_width; k++)
 			{
-				int num = j * this.g_width + k;
-				Vector3 a = new Vector3(k, 0f, j);
-				this.BaseT_vertices[num] = Vector3.Scale(this.sizeScale, a);
+				int index = j * this.g_width + k;
+				Vector3 v = new Vector3(k, 0f, j);
+				this.BaseT_vertices[index] = Vector3.Scale(this.sizeScale, v);
 				if (j < this.y_pos - this.waveHeadDownLenth)
 				{
-					this.BaseT_vertices[num].z = this.BaseT_vertices[num].z * 3f - 2f * (this.y_pos - this.waveHeadDownLenth) * this.sizeScale.z;
+					this.BaseT_vertices[index].z = this.BaseT_vertices[index].z * 3f - 2f * (this.y_pos - this.waveHeadDownLenth) * this.sizeScale.z;
 				}
 				else if (j > this.y_pos + this.waveHeadDownLenth)
 				{
-					this.BaseT_vertices[num].z = this.getChangedLocalZ(j) * this.sizeScale.z;
+					this.BaseT_vertices[index].z = this.getChangedLocalZ(j) * this.sizeScale.z;
 				}
-				this.uv[j * this.g_width + k] = Vector2.Scale(new Vector2(k, j), vector);
+				this.uv[j * this.g_width + k] = Vector2.Scale(new Vector2(k, j), scale);
 			}
 		}
 		this.addBigWave();
@@ -366,14 +366,14 @@ public class WaveShapeBSQX : WaveShapeSource
 	}
 	protected override Vector3 FlushWaveProcessShape(int y, float WaveFlowHeadDownProcess, float WaveFrontHeightScale, bool shoudWaveHeighInit, float curXheight, float waveBackHeightScale = 1f, float heightScale = 1f)
 	{
-		Vector3 vector = this.dynamicDraw(y, WaveFlowHeadDownProcess, WaveFrontHeightScale * waveBackHeightScale);
-		this.updateWaveParticle(vector, WaveFlowHeadDownProcess);
-		return vector;
+		Vector3 crest = this.dynamicDraw(y, WaveFlowHeadDownProcess, WaveFrontHeightScale * waveBackHeightScale);
+		this.updateWaveParticle(crest, WaveFlowHeadDownProcess);
+		return crest;
 	}
-	private void updateWaveParticle(Vector3 ans,float WaveFlowHeadDownProcess)
+	private void updateWaveParticle(Vector3 crest,float WaveFlowHeadDownProcess)
 	{
 		if (waveDownParticles == null) return;
-		int index = (int)((ans.z+48)/16);
+		int index = (int)((crest.z+48)/16);
 		if (index >= 0 && index < waveDownParticles.Count)
 		{
 			if (WaveFlowHeadDownProcess >= 0.95f)
@@ -400,8 +400,8 @@ public class WaveShapeBSQX : WaveShapeSource
 	}
 	private float getWaveMaxHeight(float time, float y, float z, float yScale)
 	{
-		float num = this.waveMaxHeightMoveSpeed * time + z * this.waveMaxHeightXFactor + this.waveHeightMoveOffset;
-		return this.xHeight + (ZMyth.Sin(ZMyth.Cos(num) * Mathf.PI / 2f) + 1f) / 2f * this.waveMaxHeightFactor * yScale;
+		float delta = this.waveMaxHeightMoveSpeed * time + z * this.waveMaxHeightXFactor + this.waveHeightMoveOffset;
+		return this.xHeight + (ZMyth.Sin(ZMyth.Cos(delta) * Mathf.PI / 2f) + 1f) / 2f * this.waveMaxHeightFactor * yScale;
 	}
 	private void addWaveHeadFlow()
 	{
@@ -422,10 +422,10 @@ public class WaveShapeBSQX : WaveShapeSource
 	}
 	private float getWaveFlowDownShape(float x, float lenth)
 	{
-		float num = Mathf.Cos(x / lenth * Mathf.PI / 2f);
-		if (num >= 0f)
+		float result = Mathf.Cos(x / lenth * Mathf.PI / 2f);
+		if (result >= 0f)
 		{
-			return Mathf.Sqrt(Mathf.Sqrt(num));
+			return Mathf.Sqrt(Mathf.Sqrt(result));
 		}
 		return 0f;
 	}
@@ -443,7 +443,7 @@ public class WaveShapeBSQX : WaveShapeSource
 	}
 	private int updateWaveMovingState2(int waveHeadStart, float endY, float waveHeadOffset, float _Scale, float downProcss)
 	{
-		int num = waveHeadStart;
+		int headDownEnd = waveHeadStart;
 		if (!this.isHeadFrontDonwOk)
 		{
 			this.isHeadFrontDonwOk = true;
@@ -457,7 +457,7 @@ public class WaveShapeBSQX : WaveShapeSource
 				}
 			}
 		}
-		for (int j = waveHeadStart, num2 = Mathf.Min(this.g_height, Mathf.CeilToInt(endY)); j < num2; j++)
+		for (int j = waveHeadStart, end = Mathf.Min(this.g_height, Mathf.CeilToInt(endY)); j < end; j++)
 		{
 			if (j < waveHeadOffset)
 			{
@@ -475,20 +475,20 @@ public class WaveShapeBSQX : WaveShapeSource
 			
 			if (this.isHeadFrontDonwOk && this.WaveYProcess[j] * downProcss > 1f - ZMyth.Eps)
 			{
-				num = Mathf.Max(j, num);
+				headDownEnd = Mathf.Max(j, headDownEnd);
 			}
 		}
-		return num;
+		return headDownEnd;
 	}
 	private Vector3 getBerierPos(Vector3 t0, Vector3 t1, Vector3 t2, Vector3 t3, float t)
 	{
-		float num = 1f - t;
-		return num * num * num * t0 + 3f * t1 * t * num * num + 3f * t2 * t * t * num + t3 * t * t * t;
+		float c = 1f - t;
+		return c * c * c * t0 + 3f * t1 * t * c * c + 3f * t2 * t * t * c + t3 * t * t * t;
 	}
 	private Vector2 getBerierPos(Vector2 t0, Vector2 t1, Vector2 t2, float t)
 	{
-		float num = 1f - t;
-		return num * num * t0 + 2f * t1 * num * t + t2 * t * t;
+		float c = 1f - t;
+		return c * c * t0 + 2f * t1 * c * t + t2 * t * t;
 	}
 	public override void updateWaveHeadFlow(float downProcss)
 	{
@@ -496,22 +496,22 @@ public class WaveShapeBSQX : WaveShapeSource
 		{
 			return;
 		}
-		float num = this.curWaveHeadOffset;
-		this.waveHeadOffset = num;
+		float offsetx = this.curWaveHeadOffset;
+		this.waveHeadOffset = offsetx;
 		if (this.waveMovingState == 0)
 		{
 			this.addWaveHeadFlow();
 		}
 		else
 		{
-			float num2 = Mathf.Clamp01((Time.time - this.curWaveState.z) / (this.WaveFlowDownTime + this.WaveFlowDownSecondStepTime));
-			this.waveHeadOffset = num - num2 * this.curWaveState.x;
-			int num3 = Mathf.Max(0, Mathf.CeilToInt(this.waveHeadOffset));
-			float num4 = this.waveHeadOffset + this.curWaveState.x + this.waveHeadDownLenth * this.flowDownShapeDistanceScale;
+			float timeProcess = Mathf.Clamp01((Time.time - this.curWaveState.z) / (this.WaveFlowDownTime + this.WaveFlowDownSecondStepTime));
+			this.waveHeadOffset = offsetx - timeProcess * this.curWaveState.x;
+			int startY = Mathf.Max(0, Mathf.CeilToInt(this.waveHeadOffset));
+			float endY = this.waveHeadOffset + this.curWaveState.x + this.waveHeadDownLenth * this.flowDownShapeDistanceScale;
 			if (this.waveMovingState == 1)
 			{
-				this.curMaxFlowDownHeadLenth = num3;
-				this.updateWaveMovingState1(num3, num4, num, downProcss);
+				this.curMaxFlowDownHeadLenth = startY;
+				this.updateWaveMovingState1(startY, endY, offsetx, downProcss);
 				if (Time.time - this.curWaveState.z > this.WaveFlowDownTime)
 				{
 					this.waveMovingState = 2;
@@ -520,8 +520,8 @@ public class WaveShapeBSQX : WaveShapeSource
 			}
 			else if (this.waveMovingState == 2)
 			{
-				num3 = Mathf.Max(num3, this.curMaxFlowDownHeadLenth);
-				this.curMaxFlowDownHeadLenth = this.updateWaveMovingState2(num3, num4, this.curWaveState.x + this.waveHeadOffset, this.recoverSpeedDamp, downProcss);
+				startY = Mathf.Max(startY, this.curMaxFlowDownHeadLenth);
+				this.curMaxFlowDownHeadLenth = this.updateWaveMovingState2(startY, endY, this.curWaveState.x + this.waveHeadOffset, this.recoverSpeedDamp, downProcss);
 				this.deltaTime += Time.deltaTime;
 				if (this.deltaTime >= this.WaveFlowDownSecondStepTime)
 				{
@@ -534,49 +534,49 @@ public class WaveShapeBSQX : WaveShapeSource
 			}
 		}
 	}
-	private void updateWaveMovingState1(int startY, float endY, float moveProcess, float downProcss)
+	private void updateWaveMovingState1(int startY, float endY, float offsetx, float downProcss)
 	{
-		float num = Mathf.Clamp01((Time.time - this.curWaveState.z) / this.WaveFlowDownTime);
-		num *= num;
-		int num2 = Mathf.Min(Mathf.CeilToInt(moveProcess + this.curWaveStateMaxX + this.flowDownShapeDistanceScale * this.waveHeadDownLenth), this.g_height);
-		int num3 = -1;
+		float headProcess = Mathf.Clamp01((Time.time - this.curWaveState.z) / this.WaveFlowDownTime);
+		headProcess *= headProcess;
+		int endIndex = Mathf.Min(Mathf.CeilToInt(offsetx + this.curWaveStateMaxX + this.flowDownShapeDistanceScale * this.waveHeadDownLenth), this.g_height);
+		int xindex = -1;
 		Vector2 start = new Vector2(startY, 1f);
-		Vector2 vector = new Vector2(0f, 1f);
-		Vector2 vector2 = new Vector2(startY + this.curWaveState.x, num);
-		for (int i = startY; i < num2; i++)
+		Vector2 p0 = new Vector2(0f, 1f);
+		Vector2 p1 = new Vector2(startY + this.curWaveState.x, headProcess);
+		for (int i = startY; i < endIndex; i++)
 		{
 			if (i <= startY + this.curWaveState.x)
 			{
-				float waveFlowDownShaper = this.getWaveFlowDownShaper(i - this.waveHeadOffset, this.waveHeadDownLenth);
-				float waveFlowDownShaper2 = this.getWaveFlowDownShaper(i - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num;
-				if (waveFlowDownShaper2 >= waveFlowDownShaper)
+				float cur_t = this.getWaveFlowDownShaper(i - this.waveHeadOffset, this.waveHeadDownLenth);
+				float cur_pre_t = this.getWaveFlowDownShaper(i - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * headProcess;
+				if (cur_pre_t >= cur_t)
 				{
-					num3 = i;
-					vector = new Vector2(num3, waveFlowDownShaper2);
-					float x = (startY + this.curWaveState.x) * num + num3 * (1f - num);
-					float num4 = (startY + num3) / 2;
-					vector2 = new Vector2(x, this.getWaveFlowDownShaper(x - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num);
-					start = new Vector2(num4, this.getWaveFlowDownShaper(num4 - this.waveHeadOffset, this.waveHeadDownLenth));
+					xindex = i;
+					p0 = new Vector2(xindex, cur_pre_t);
+					float x = (startY + this.curWaveState.x) * headProcess + xindex * (1f - headProcess);
+					float startX = (startY + xindex) / 2;
+					p1 = new Vector2(x, this.getWaveFlowDownShaper(x - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * headProcess);
+					start = new Vector2(startX, this.getWaveFlowDownShaper(startX - this.waveHeadOffset, this.waveHeadDownLenth));
 					break;
 				}
 			}
 		}
-		for (int j = startY; j < num2; j++)
+		for (int j = startY; j < endIndex; j++)
 		{
-			if (num3 == -1)
+			if (xindex == -1)
 			{
 				if (j <= endY)
 				{
-					float waveFlowDownShaper3 = this.getWaveFlowDownShaper(j - this.waveHeadOffset, this.waveHeadDownLenth);
-					float waveFlowDownShaper4 = this.getWaveFlowDownShaper(j - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num;
-					if (waveFlowDownShaper4 >= waveFlowDownShaper3)
+					float cur_t = this.getWaveFlowDownShaper(j - this.waveHeadOffset, this.waveHeadDownLenth);
+					float cur_pre_t = this.getWaveFlowDownShaper(j - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * headProcess;
+					if (cur_pre_t >= cur_t)
 					{
-						this.WaveYProcess[j] = waveFlowDownShaper4;
-						this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], num);
+						this.WaveYProcess[j] = cur_pre_t;
+						this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], headProcess);
 					}
 					else
 					{
-						this.WaveYProcess[j] = waveFlowDownShaper3;
+						this.WaveYProcess[j] = cur_t;
 						this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], 1f);
 					}
 				}
@@ -588,15 +588,15 @@ public class WaveShapeBSQX : WaveShapeSource
 					this.WaveYProcess[j] = this.getWaveFlowDownShaper(j - this.waveHeadOffset, this.waveHeadDownLenth);
 					this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], 1f);
 				}
-				else if (j <= vector2.x)
+				else if (j <= p1.x)
 				{
-					float y = this.getBerierPos(start, vector, vector2, (j - start.x) * 1f / (vector2.x - start.x)).y;
+					float y = this.getBerierPos(start, p0, p1, (j - start.x) * 1f / (p1.x - start.x)).y;
 					this.WaveYProcess[j] = y;
 					this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], 1f);
 				}
 				else
 				{
-					this.WaveYProcess[j] = this.getWaveFlowDownShaper(j - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * num;
+					this.WaveYProcess[j] = this.getWaveFlowDownShaper(j - this.waveHeadOffset - this.curWaveState.x, this.waveHeadDownLenth) * headProcess;
 					this.FlushWaveProcessShape(j, this.WaveYProcess[j] * downProcss, this.WaveFrontHeightScale[j], false, this.waveMaxHeight[j], this.WaveBackHeightScale[j], 1f);
 				}
 			}
@@ -608,14 +608,14 @@ public class WaveShapeBSQX : WaveShapeSource
 	}
 	public override float getPlayerZAngle(float posZ)
 	{
-		float posZ2 = (posZ - this.OceanPos.z) / this.sizeScale.z;
-		float noChangedLocalZ = this.getNoChangedLocalZ(posZ2);
-		float num = noChangedLocalZ - this.curMaxForwardLenth;
-		if (num < 0f)
+		float localZ = (posZ - this.OceanPos.z) / this.sizeScale.z;
+		float noChangedLocalZ = this.getNoChangedLocalZ(localZ);
+		float dis = noChangedLocalZ - this.curMaxForwardLenth;
+		if (dis < 0f)
 		{
 			return 0f;
 		}
-		return -Mathf.Clamp01(num / (this.g_height_front - this.curMaxForwardLenth)) * maxZAngle;
+		return -Mathf.Clamp01(dis / (this.g_height_front - this.curMaxForwardLenth)) * maxZAngle;
 	}
 	private float getNoChangedLocalZ(float localZ)
 	{
@@ -657,8 +657,8 @@ public class WaveShapeBSQX : WaveShapeSource
 		if (!this.isInitedHeightScale)
 		{
 			this.curMaxForwardLenth = this.getMaxForwardLenth() + 5f;
-			float num = this.g_height_front - this.curMaxForwardLenth;
-			this.WaveHeightScaleA = curXHeight / num / num;
+			float n = this.g_height_front - this.curMaxForwardLenth;
+			this.WaveHeightScaleA = curXHeight / n / n;
 			this.isInitedHeightScale = true;
 		}
 	}
@@ -666,25 +666,25 @@ public class WaveShapeBSQX : WaveShapeSource
 	public float getWaveHeightScale(float _localZ, float curXHeight)
 	{
 		this.initWaveHeightScaleInfo(curXHeight);
-		float num = _localZ - this.curMaxForwardLenth;
-		if (num < 0f)
+		float dis = _localZ - this.curMaxForwardLenth;
+		if (dis < 0f)
 		{
 			return 1f;
 		}
-		return Mathf.Clamp01((-1f * this.WaveHeightScaleA * num * num + curXHeight) / curXHeight);
+		return Mathf.Clamp01((-1f * this.WaveHeightScaleA * dis * dis + curXHeight) / curXHeight);
 	}
 	private int getZIndex(float z)
 	{
-		int num = (int)this.getNoChangedLocalZ(z / this.sizeScale.z);
-		if (num < 0)
+		int index = (int)this.getNoChangedLocalZ(z / this.sizeScale.z);
+		if (index < 0)
 		{
-			num = 0;
+			index = 0;
 		}
-		else if (num >= this.UpEdge.Length - 1)
+		else if (index >= this.UpEdge.Length - 1)
 		{
-			num = this.UpEdge.Length - 2;
+			index = this.UpEdge.Length - 2;
 		}
-		return num;
+		return index;
 	}
 	private int getIndex(float x, int zIndex, bool isBack)
 	{
@@ -717,51 +717,51 @@ public class WaveShapeBSQX : WaveShapeSource
 	}
 	public float getWaveBackHeightScale(float y)
 	{
-		float num = 1f;
-		float num2 = this.y_pos - this.waveHeadDownLenth;
-		if (y < num2)
+		float result = 1f;
+		float y_pos_tag = this.y_pos - this.waveHeadDownLenth;
+		if (y < y_pos_tag)
 		{
-			float num3 = Mathf.Clamp01(1f - y / num2);
-			num = 1f - num3 * num3;
+			float t = Mathf.Clamp01(1f - y / y_pos_tag);
+			result = 1f - t * t;
 		}
-		return num;
+		return result;
 	}
 	public override void updateWaveMaxHeight()
 	{
-		float num = -100f;
+		float minAbsX = -100f;
 		for (int i = 0; i < this.g_height; i++)
 		{
-			num = 100f;
-			int num2 = 0;
-			int num3 = -1;
-			int num4 = -1;
+			minAbsX = 100f;
+			int edgeIndex = 0;
+			int backIndex = -1;
+			int frontIndex = -1;
 			for (int j = 0; j < this.g_width; j++)
 			{
-				int num5 = i * this.g_width + j;
-				if (this.t_vertices[num5].x > this.maxHeightBackXOffset && num3 == -1)
+				int index = i * this.g_width + j;
+				if (this.t_vertices[index].x > this.maxHeightBackXOffset && backIndex == -1)
 				{
-					num3 = num5;
+					backIndex = index;
 				}
-				if (this.t_vertices[num5].x > this.maxHeightfrontXOffset && num4 == -1)
+				if (this.t_vertices[index].x > this.maxHeightfrontXOffset && frontIndex == -1)
 				{
-					num4 = num5;
+					frontIndex = index;
 				}
-				if (Mathf.Abs(this.t_vertices[num5].x) < num)
+				if (Mathf.Abs(this.t_vertices[index].x) < minAbsX)
 				{
-					num = Mathf.Abs(this.t_vertices[num5].x);
-					num2 = num5;
+					minAbsX = Mathf.Abs(this.t_vertices[index].x);
+					edgeIndex = index;
 				}
 			}
-			this.UpEdge[i] = num2 - this.g_width * i;
-			this.waveMaxHeight[i] = this.getWaveMaxHeight(Time.time, this.t_vertices[num2].y, this.t_vertices[num2].z, WaveFrontHeightScale[i] * this.WaveBackHeightScale[i] * this.curStandUpProcess) * this.curStandUpProcess * this.curStandUpProcess * WaveFrontHeightScale[i] * this.WaveBackHeightScale[i];
+			this.UpEdge[i] = edgeIndex - this.g_width * i;
+			this.waveMaxHeight[i] = this.getWaveMaxHeight(Time.time, this.t_vertices[edgeIndex].y, this.t_vertices[edgeIndex].z, WaveFrontHeightScale[i] * this.WaveBackHeightScale[i] * this.curStandUpProcess) * this.curStandUpProcess * this.curStandUpProcess * WaveFrontHeightScale[i] * this.WaveBackHeightScale[i];
 			
-			float heightOffset = this.waveMaxHeight[i] - this.t_vertices[num2].y;
-			if (num3 != -1 && num4 != -1)
+			float heightOffset = this.waveMaxHeight[i] - this.t_vertices[edgeIndex].y;
+			if (backIndex != -1 && frontIndex != -1)
 			{
-				for (int k = num3; k < num4; k++)
+				for (int k = backIndex; k < frontIndex; k++)
 				{
 					float t = 1f;
-					if (k < num2)
+					if (k < edgeIndex)
 					{
 						t = 1f - Mathf.Clamp01(Mathf.Abs(this.t_vertices[k].x / this.maxHeightBackXOffset));
 					}
@@ -776,9 +776,8 @@ public class WaveShapeBSQX : WaveShapeSource
 	}
 	public override float getPlayerHeight(float x, float z)
 	{
-		float num = x - this.OceanPos.x;
-		int zIndex = this.getZIndex(z);
-		if (num < 0f)
+		float localX = x - this.OceanPos.x;
+		if (localX < 0f)
 		{
 			return this.getRealPlayerHeight(x, z, true);
 		}
@@ -799,61 +798,61 @@ public class WaveShapeBSQX : WaveShapeSource
 	public override float getRealPlayerHeight(float _x, float _z, bool isBack = false)
 	{
 		this.OceanPos = this.oceanTransform.position;
-		float num = _x - this.OceanPos.x;
-		float num2 = _z - this.OceanPos.z;
-		this.zIndex = this.getZIndex(num2);
-		float num3 = this.WaveFrontHeightScale[this.zIndex];
-		int num4 = Mathf.CeilToInt(this.getMaxForwardLenth());
-		if (this.zIndex < num4)
+		float px = _x - this.OceanPos.x;
+		float pz = _z - this.OceanPos.z;
+		this.zIndex = this.getZIndex(pz);
+		float heightScale = this.WaveFrontHeightScale[this.zIndex];
+		int maxForwardIndex = Mathf.CeilToInt(this.getMaxForwardLenth());
+		if (this.zIndex < maxForwardIndex)
 		{
-			this.zIndex = num4;
+			this.zIndex = maxForwardIndex;
 		}
 		else
 		{
-			num3 = 1f;
+			heightScale = 1f;
 		}
-		int num5 = this.getIndex(num, this.zIndex);
-		this.xIndex = num5 - this.zIndex * this.g_width;
-		int num6 = num5;
-		int num7 = num5 + this.g_width;
-		int num8 = num5 + 1;
-		int num9 = num5 + this.g_width + 1;
-		float num10 = 0f;
+		int vertexIndex = this.getIndex(px, this.zIndex);
+		this.xIndex = vertexIndex - this.zIndex * this.g_width;
+		int index = vertexIndex;
+		int nextRowIndex = vertexIndex + this.g_width;
+		int nextIndex = vertexIndex + 1;
+		int nextRowNextIndex = vertexIndex + this.g_width + 1;
+		float zScale = 0f;
 		this.xScale = 0f;
-		float num11 = 0f;
-		if (num6 >= 0 && num9 < this.t_vertices.Length)
+		float division = 0f;
+		if (index >= 0 && nextRowNextIndex < this.t_vertices.Length)
 		{
-			num11 = this.t_vertices[num7].z - this.t_vertices[num6].z;
+			division = this.t_vertices[nextRowIndex].z - this.t_vertices[index].z;
 		}
-		else if (num6 < 0)
+		else if (index < 0)
 		{
-			num6 = 0;
-			num9 = this.g_width + num6;
-		}
-		else
-		{
-			num9 = this.t_vertices.Length - 1;
-			num6 = num9 - this.g_width;
-		}
-		if (Mathf.Abs(num11) < ZMyth.Eps)
-		{
-			num10 = 1f;
+			index = 0;
+			nextRowNextIndex = this.g_width + index;
 		}
 		else
 		{
-			num10 = (num2 - this.t_vertices[num6].z) / num11;
+			nextRowNextIndex = this.t_vertices.Length - 1;
+			index = nextRowNextIndex - this.g_width;
 		}
-		Vector3 vector = this.t_vertices[num6] + (this.t_vertices[num7] - this.t_vertices[num6]) * num10;
-		Vector3 vector2 = this.t_vertices[num8] + (this.t_vertices[num9] - this.t_vertices[num8]) * num10;
-		num11 = vector.x - vector2.x;
-		if (Mathf.Abs(num11) < ZMyth.Eps)
+		if (Mathf.Abs(division) < ZMyth.Eps)
+		{
+			zScale = 1f;
+		}
+		else
+		{
+			zScale = (pz - this.t_vertices[index].z) / division;
+		}
+		Vector3 pos = this.t_vertices[index] + (this.t_vertices[nextRowIndex] - this.t_vertices[index]) * zScale;
+		Vector3 nextPos = this.t_vertices[nextIndex] + (this.t_vertices[nextRowNextIndex] - this.t_vertices[nextIndex]) * zScale;
+		division = pos.x - nextPos.x;
+		if (Mathf.Abs(division) < ZMyth.Eps)
 		{
 			this.xScale = 1f;
 		}
 		else
 		{
-			this.xScale = Mathf.Clamp01((num - vector2.x) / num11);
+			this.xScale = Mathf.Clamp01((px - nextPos.x) / division);
 		}
-		return (vector2.y + (vector.y - vector2.y) * this.xScale) * num3 + this.OceanPos.y;
+		return (nextPos.y + (pos.y - nextPos.y) * this.xScale) * heightScale + this.OceanPos.y;
 	}
 }
