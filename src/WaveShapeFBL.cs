@@ -681,10 +681,10 @@ public class WaveShapeFBL : WaveShapeSource
     public float getWaveHeightScale(float _localZ, float curXHeight)
     {
         initWaveHeightScaleInfo(curXHeight);
-        float xxxx = _localZ - curMaxForwardLenth;
-        if (xxxx < 0)
+        float dis = _localZ - curMaxForwardLenth;
+        if (dis < 0)
             return 1;
-        return Mathf.Clamp01((-1 * WaveHeightScaleA * xxxx * xxxx + curXHeight) / curXHeight);
+        return Mathf.Clamp01((-1 * WaveHeightScaleA * dis * dis + curXHeight) / curXHeight);
     }
 
 
@@ -694,10 +694,10 @@ public class WaveShapeFBL : WaveShapeSource
         initWaveHeightScaleInfo(this.xHeight);
         float localZ = (posZ - OceanPos.z) / sizeScale.z;
         float nolocalZ = getNoChangedLocalZ(localZ);
-        float xxxx = nolocalZ - curMaxForwardLenth;
-        if (xxxx < 0)
+        float dis = nolocalZ - curMaxForwardLenth;
+        if (dis < 0)
             return 0;
-        return -Mathf.Clamp01(xxxx / (g_height_front - curMaxForwardLenth)) * maxZAngle;
+        return -Mathf.Clamp01(dis / (g_height_front - curMaxForwardLenth)) * maxZAngle;
     }
 
     private float getNoChangedLocalZ(float localZ)
@@ -740,8 +740,8 @@ public class WaveShapeFBL : WaveShapeSource
         int index = getZIndex(_z);
         float tempZ0 = t_vertices[index * g_width].z;
         float tempZ1 = t_vertices[(index + 1) * g_width].z;
-        float xxx = (localz - tempZ0) / (tempZ1 - tempZ0);
-        return (1 - xxx) * t_vertices[UpEdge[index] + index * g_width].x + xxx * t_vertices[UpEdge[index + 1] + (index + 1) * g_width].x;
+        float t = (localz - tempZ0) / (tempZ1 - tempZ0);
+        return (1 - t) * t_vertices[UpEdge[index] + index * g_width].x + t * t_vertices[UpEdge[index + 1] + (index + 1) * g_width].x;
     }
 
     private void addBigWave(float x_pos)
@@ -902,15 +902,15 @@ public class WaveShapeFBL : WaveShapeSource
     public override float getPlayerHeight(float x, float z)
     {
         int index;
-        float xx = x - OceanPos.x - xPos;
+        float curX = x - OceanPos.x - xPos;
         index = getZIndex(z);
-        if (xx < (-1) * xWidth)
+        if (curX < (-1) * xWidth)
         {    //当前点在中后平面
             return 0f;
         }
         if (x < t_vertices[UpEdge[index] + index * g_width].x + OceanPos.x)
         {
-            return getWaveBackY(xx) + OceanPos.y;
+            return getWaveBackY(curX) + OceanPos.y;
         }
         return getRealPlayerHeight(x, z);
     }
