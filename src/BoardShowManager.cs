@@ -65,41 +65,38 @@ public class BoardShowManager : MonoBehaviour {
 	}
 
 	private void flushAllData(BoardAttribution maxBoardInfo, BoardAttribution boardInfo){
-		int id = Settings.curUsingBoardIndex;
 		PlayerAttribution maxPlayerInfo = AttributionInfo.maxPlayerAttribution;
 		PlayerAttribution curPlayerInfo = AttributionInfo.playerAttribution[Settings.curUsingPlayerIndex];
 
 		// Player-only fractions, drawn blue. The scale is best board plus best player, so a maxed
 		// player on a maxed board just fills the bar.
 		float tp1 = (float)curPlayerInfo.contrlFactor/((float)maxBoardInfo.contrlFactor+(float)maxPlayerInfo.contrlFactor);
-		float tp3 = (float)curPlayerInfo.jumpHeight/((float)maxBoardInfo.jumpHeight+(float)maxPlayerInfo.jumpHeight);
-		float tp2 = (float)curPlayerInfo.coinAddtion/((float)maxBoardInfo.coinAddtion+(float)maxPlayerInfo.coinAddtion);
+		float tp2 = (float)curPlayerInfo.jumpHeight/((float)maxBoardInfo.jumpHeight+(float)maxPlayerInfo.jumpHeight);
+		float tp3 = (float)curPlayerInfo.coinAddtion/((float)maxBoardInfo.coinAddtion+(float)maxPlayerInfo.coinAddtion);
 		float tp4 = (float)curPlayerInfo.scoreAddtion/((float)maxBoardInfo.scoreAddtion+(float)maxPlayerInfo.scoreAddtion);
 		
-		// The tp3 and tp2 names are swapped, but the argument order is control, jump, coin, score,
-		// the same as boardData.
-		allData.flushBlueBar(tp1, tp3, tp2, tp4);
+		// The argument order is control, jump, coin, score, the same as boardData.
+		allData.flushBlueBar(tp1, tp2, tp3, tp4);
 
 		// The yellow bar is player plus this board, on the same scale, so it always extends past
 		// the blue one by the board's share.
 		tp1 = ((float)curPlayerInfo.contrlFactor+(float)boardInfo.contrlFactor)/((float)maxBoardInfo.contrlFactor+(float)maxPlayerInfo.contrlFactor);
-		tp3 = ((float)curPlayerInfo.jumpHeight+(float)boardInfo.jumpHeight)/((float)maxBoardInfo.jumpHeight+(float)maxPlayerInfo.jumpHeight);
-		tp2 = ((float)curPlayerInfo.coinAddtion+(float)boardInfo.coinAddtion)/((float)maxBoardInfo.coinAddtion+(float)maxPlayerInfo.coinAddtion);
+		tp2 = ((float)curPlayerInfo.jumpHeight+(float)boardInfo.jumpHeight)/((float)maxBoardInfo.jumpHeight+(float)maxPlayerInfo.jumpHeight);
+		tp3 = ((float)curPlayerInfo.coinAddtion+(float)boardInfo.coinAddtion)/((float)maxBoardInfo.coinAddtion+(float)maxPlayerInfo.coinAddtion);
 		tp4 = ((float)curPlayerInfo.scoreAddtion+(float)boardInfo.scoreAddtion)/((float)maxBoardInfo.scoreAddtion+(float)maxPlayerInfo.scoreAddtion);
 		
-		allData.flushYellowBar(tp1, tp3, tp2, tp4);
+		allData.flushYellowBar(tp1, tp2, tp3, tp4);
 	}
 
 	private void flushGreenAllData(BoardAttribution maxBoardInfo, BoardAttribution boardInfo){
-		int id = Settings.curUsingBoardIndex;
 		PlayerAttribution maxPlayerInfo = AttributionInfo.maxPlayerAttribution;
 		PlayerAttribution curPlayerInfo = AttributionInfo.playerAttribution[Settings.curUsingPlayerIndex];
 
 		float tp1 = ((float)curPlayerInfo.contrlFactor+(float)boardInfo.contrlFactor)/((float)maxBoardInfo.contrlFactor+(float)maxPlayerInfo.contrlFactor);
-		float tp3 = ((float)curPlayerInfo.jumpHeight+(float)boardInfo.jumpHeight)/((float)maxBoardInfo.jumpHeight+(float)maxPlayerInfo.jumpHeight);
-		float tp2 = ((float)curPlayerInfo.coinAddtion+(float)boardInfo.coinAddtion)/((float)maxBoardInfo.coinAddtion+(float)maxPlayerInfo.coinAddtion);
+		float tp2 = ((float)curPlayerInfo.jumpHeight+(float)boardInfo.jumpHeight)/((float)maxBoardInfo.jumpHeight+(float)maxPlayerInfo.jumpHeight);
+		float tp3 = ((float)curPlayerInfo.coinAddtion+(float)boardInfo.coinAddtion)/((float)maxBoardInfo.coinAddtion+(float)maxPlayerInfo.coinAddtion);
 		float tp4 = ((float)curPlayerInfo.scoreAddtion+(float)boardInfo.scoreAddtion)/((float)maxBoardInfo.scoreAddtion+(float)maxPlayerInfo.scoreAddtion);
 		
-		allData.flushGreenBar(tp1, tp3, tp2, tp4);
+		allData.flushGreenBar(tp1, tp2, tp3, tp4);
 	}
 }
