@@ -13,7 +13,7 @@ public class UIProcessManager : MonoBehaviour {
 	public List<UISprite> greenBar;
 
 	//从左到右
-	private int[] blurProcess;
+	private int[] blueProcess;
 	private int[] yellowProcess;
 	private int[] greenProcess;
 
@@ -39,7 +39,7 @@ public class UIProcessManager : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		str = new StringBuilder ();
-		blurProcess = new int[4];
+		blueProcess = new int[4];
 		yellowProcess = new int[4];
 		greenProcess = new int[4];
 		deltaProcess = new int[4];
@@ -80,10 +80,10 @@ public class UIProcessManager : MonoBehaviour {
 
 		// Delta is target width minus current width. For example, a current width of 40 and a
 		// target of 0.5 give 81 − 40 = 41.
-		this.deltaProcess [0] = (int)(maxLenth * deltaProcess1)-blurProcess [0];
-		this.deltaProcess [1] = (int)(maxLenth * deltaProcess2)-blurProcess [1];
-		this.deltaProcess [2] = (int)(maxLenth * deltaProcess3)-blurProcess [2];
-		this.deltaProcess [3] = (int)(maxLenth * deltaProcess4)-blurProcess [3];
+		this.deltaProcess [0] = (int)(maxLenth * deltaProcess1)-blueProcess [0];
+		this.deltaProcess [1] = (int)(maxLenth * deltaProcess2)-blueProcess [1];
+		this.deltaProcess [2] = (int)(maxLenth * deltaProcess3)-blueProcess [2];
+		this.deltaProcess [3] = (int)(maxLenth * deltaProcess4)-blueProcess [3];
 
 		return true;
 	}
@@ -157,28 +157,28 @@ public class UIProcessManager : MonoBehaviour {
 	}
 
 	private void updateBlueBar(float process){
-		for(int i=0, len=blurProcess.Length; i<len; i++){
+		for(int i=0, len=blueProcess.Length; i<len; i++){
 			// The int cast truncates toward zero, so mid-animation widths lag slightly for both
 			// rising and shrinking bars.
-			blueBar[i].width = (int)(blurProcess[i]+(int)(deltaProcess[i]*process));
+			blueBar[i].width = blueProcess[i]+(int)(deltaProcess[i]*process);
 		}
 	}
 
 	private void updateYellowBar(float process){
 		for(int i=0, len=yellowProcess.Length; i<len; i++){
-			yellowBar[i].width = (int)(yellowProcess[i]+(int)(deltaProcess[i]*process));
+			yellowBar[i].width = yellowProcess[i]+(int)(deltaProcess[i]*process);
 		}
 	}
 
 	private void updateGreenBar(float process){
 		for(int i=0, len=greenProcess.Length; i<len; i++){
-			greenBar[i].width = (int)(greenProcess[i]+(int)(deltaProcess[i]*process));
+			greenBar[i].width = greenProcess[i]+(int)(deltaProcess[i]*process);
 		}
 	}
 
 	private void setBlueProcessBar(){
-		for (int i=0, len=blurProcess.Length; i<len; i++) {
-			blurProcess[i]+=deltaProcess[i];
+		for (int i=0, len=blueProcess.Length; i<len; i++) {
+			blueProcess[i]+=deltaProcess[i];
 		}
 	}
 
@@ -202,15 +202,15 @@ public class UIProcessManager : MonoBehaviour {
 		if (blueBar == null)
 			return;
 
-		blurProcess [0] = (int)(maxLenth * process1);
-		blurProcess [1] = (int)(maxLenth * process2);
-		blurProcess [2] = (int)(maxLenth * process3);
-		blurProcess [3] = (int)(maxLenth * process4);
+		blueProcess [0] = (int)(maxLenth * process1);
+		blueProcess [1] = (int)(maxLenth * process2);
+		blueProcess [2] = (int)(maxLenth * process3);
+		blueProcess [3] = (int)(maxLenth * process4);
 
-		blueBar [0].width = blurProcess [0];
-		blueBar [1].width = blurProcess [1];
-		blueBar [2].width = blurProcess [2];
-		blueBar [3].width = blurProcess [3];
+		blueBar [0].width = blueProcess [0];
+		blueBar [1].width = blueProcess [1];
+		blueBar [2].width = blueProcess [2];
+		blueBar [3].width = blueProcess [3];
 	}
 
 	public void flushYellowBar(float process1, float process2, float process3, float process4){
