@@ -24,7 +24,7 @@ public class UIScrollItemShowManager : MonoBehaviour {
 		// Scale goes on the sprite's parent, so the sprite itself keeps its pixel-perfect size.
 		parentScale = sprite.transform.parent;
 		if (gridPos == null) {
-			gridPos = transform.transform.parent;
+			gridPos = transform.parent;
 		}
 		if (scrollViewPos == null)
 			scrollViewPos = gridPos.parent;
