@@ -282,7 +282,7 @@ public class WaveShapeFBL : WaveShapeSource
                 else if (curX >= 0)
                 {
                     curX *= xExtendScale;
-                    if ((int)waveDownShapeKind == 0)
+                    if (waveDownShapeKind == WaveDownShapeKind.beishujianfa)
                     {
                         ydel = getWaveDownShape2(curX);
                         cur_pos.y += ydel * WaveHeightProcess;
@@ -370,7 +370,7 @@ public class WaveShapeFBL : WaveShapeSource
                 {        //这个是当前点的波浪头部，开始下坡
                     float temp = 1 - curX / xWidth;
                     curX *= xExtendScale;
-                    if ((int)waveDownShapeKind == 0)
+                    if (waveDownShapeKind == WaveDownShapeKind.beishujianfa)
                     {
                         ydel = getWaveDownShape2(curX);
                         cur_pos.y += ydel * waveBackHeightScale;
@@ -755,7 +755,7 @@ public class WaveShapeFBL : WaveShapeSource
             BaseBigWaveAngle = new float[g_width];
         }
 
-        if ((int)waveDownShapeKind == 0)
+        if (waveDownShapeKind == WaveDownShapeKind.beishujianfa)
         {
             this.bezierMaxUpProcess = 1;
             this.bezierP2XOffsetxProcess = 0.6f;
